@@ -89,6 +89,11 @@ public class ConnectButton : MonoBehaviour
         vector.x = num2;
         Vector3 vector2 = this.tsR.transform.localPosition = vector;
         bool flag = this.checkConnection();
+        if (!flag)
+        {
+            this.StartCoroutine(this.errorConnection());
+            return;
+        }
         // The flags are checked independently, so one press can run several of these branches in
         // this order.
         if (this.connectLink)

@@ -28,6 +28,17 @@ public class mapScript : MonoBehaviour {
 	public GameObject[] kakin_messages;
 
 	// ##### OVERRIDABLE VIRTUAL ##################################
+	virtual public void Start(){
+		audioScript = (gameSE)GameObject.Find("SoundClip").GetComponent(typeof(gameSE));
+		readData();
+		setStage();
+		mugenMode();
+		checkNewCard();
+		checkGenteiCard();
+		StartCoroutine(dailyBonusFun());
+		// ステージが開いたばかりなら演出
+		if(PlayerPrefs.GetInt("openNewStage") > 0) StartCoroutine(particleShadowBurst(GameObject.Find("iconAni_"+PlayerPrefs.GetInt("currentDan"))));
+	}
 	virtual public void debugData(){		// データ削除
 		// Resets only save slot 1; other slots keep their stages.
 		PlayerPrefs.SetInt(1+"_Stage1", 0);
@@ -130,7 +141,7 @@ public class mapScript : MonoBehaviour {
 	virtual public IEnumerator dailyBonusFun() {
 		// dailyBonus decides whether today's bonus is due; the animation and the flag below run
 		// only when it returns true.
-		bool dBtrue = GameObject.Find("Script_DB").GetComponent<dailyBonusScript>().dailyBonus(selectKiroku.ToString());
+		bool dBtrue = GameObject.Find("Script_DB").GetComponent<chain_point>().dailyBonus(selectKiroku.ToString());
 		if(dBtrue){
 			PlayerPrefs.SetInt("bossCard",0);		// ボスカードないよ
 			// ブラインを消す

@@ -161,15 +161,15 @@ public class title : MonoBehaviour
 	{
 		bool f1=default(bool);
 		if (k1>0) {
-			f1=((o)GameObject.Find("Script_DB").GetComponent(typeof(o))).dailyBonus("1");
+			f1=((chain_point)GameObject.Find("Script_DB").GetComponent(typeof(chain_point))).dailyBonus("1");
 		}
 		bool f2=default(bool);
 		if (k2>0) {
-			f2=((o)GameObject.Find("Script_DB").GetComponent(typeof(o))).dailyBonus("2");
+			f2=((chain_point)GameObject.Find("Script_DB").GetComponent(typeof(chain_point))).dailyBonus("2");
 		}
 		bool f3=default(bool);
 		if (k3>0) {
-			f3=((o)GameObject.Find("Script_DB").GetComponent(typeof(o))).dailyBonus("3");
+			f3=((chain_point)GameObject.Find("Script_DB").GetComponent(typeof(chain_point))).dailyBonus("3");
 		}
 		Debug.Log(f1+","+f2+","+f3);
 		
