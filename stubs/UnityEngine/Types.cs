@@ -192,7 +192,6 @@ namespace UnityEngine
 	{
 		static readonly System.Random generator = new System.Random();
 		public static int Range(int min, int max) => min >= max ? min : generator.Next(min, max);
-		public static float Range(float min, float max) => min + (max - min) * (float)generator.NextDouble();
 	}
 
 	public static class Mathf
