@@ -41,7 +41,7 @@ namespace UnityEngine
 		// hold; null once that name was destroyed in this scene.
 		public static GameObject Find(string name)
 		{
-			GameObject found = Engine.objects.FirstOrDefault(o => o.name == name);
+			GameObject found = Engine.Lookup(name);
 			if (found != null || Engine.destroyedNames.Contains(name)) return found;
 			return new GameObject(name);
 		}
