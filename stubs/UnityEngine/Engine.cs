@@ -292,7 +292,7 @@ namespace UnityEngine
 		public static string Describe(string name)
 		{
 			GameObject go = Lookup(name);
-			if (go == null) return name + ": not in the scene";
+			if (go == null) return name + (destroyedNames.Contains(name) ? ": removed" : ": untouched");
 			Transform t = go.transform;
 			string line = $"{name}: position {t.position} local {t.localPosition} scale {t.localScale} active {go.active}";
 			if (go.Get(typeof(SpriteRenderer)) is SpriteRenderer sr) line += " sprite " + (sr.sprite?.name ?? "none");

@@ -177,8 +177,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string loadedLevelName { get; internal set; }
-		// Reachable unless a test sets it.
-		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		// This machine's network (none but loopback: NotReachable) unless a test sets it.
+		public static NetworkReachability internetReachability { get; set; } = System.Net.NetworkInformation.NetworkInterface.GetIsNetworkAvailable()
+			? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
 		public static void LoadLevel(string name) => Engine.pendingLevel = name;
 		public static void OpenURL(string url) => Engine.Print("[url] " + url);
 		public static void Quit()
