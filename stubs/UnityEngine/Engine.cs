@@ -53,6 +53,7 @@ namespace UnityEngine
 			Time.time = 0;
 			Time.timeScale = 1;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+			Input.multiTouchEnabled = true;
 			quit = false;
 		}
 
@@ -245,8 +246,8 @@ namespace UnityEngine
 			for (int i = 0; i < Math.Round(seconds * 60) && !quit; i++) Frame();
 		}
 
-		// A finger on the named object: one frame down (a single touch and the mouse button, and
-		// OnMouseDown), held frames, then one frame up (OnMouseUp).
+		// A finger on the named object: one frame down (a single touch that begins and the mouse
+		// button, and OnMouseDown), held frames (the touch stays), then one frame up (OnMouseUp).
 		public static void Tap(string name) => Hold(name, 0);
 
 		public static void Hold(string name, float seconds)
@@ -260,8 +261,8 @@ namespace UnityEngine
 			Vector3 point = new Vector3(1000 + tapPoints.Count * 10, 500, 0);
 			tapPoints[(point.x, point.y)] = target;
 			Input.mousePosition = point;
-			Frame(() => { Input.touching = Input.buttonDown = true; SendAll(target, "OnMouseDown"); });
-			for (int i = 1; i < Math.Round(seconds * 60) && !quit; i++) Frame();
+			Frame(() => { Input.touching = Input.buttonDown = true; Input.touchPhase = TouchPhase.Began; SendAll(target, "OnMouseDown"); });
+			for (int i = 1; i < Math.Round(seconds * 60) && !quit; i++) Frame(() => { Input.touching = true; Input.touchPhase = TouchPhase.Stationary; });
 			Frame(() => { Input.buttonUp = true; SendAll(target, "OnMouseUp"); });
 		}
 
@@ -279,10 +280,10 @@ namespace UnityEngine
 			Frame(() => Input.buttonUp = true);
 		}
 
-		// The back key: held on one frame, released on the next.
-		public static void Back()
+		// The back key: held on one frame (or for that many seconds), released on the next.
+		public static void Back(float seconds = 0)
 		{
-			Frame(() => Input.escapeHeld = true);
+			for (int i = 0; i < Math.Max(1, Math.Round(seconds * 60)) && !quit; i++) Frame(() => Input.escapeHeld = true);
 			Frame(() => Input.escapeUp = true);
 		}
 

@@ -131,9 +131,12 @@ namespace UnityEngine
 		}
 	}
 
+	public enum TouchPhase { Began, Stationary }
+
 	public struct Touch
 	{
 		public Vector2 position { get; internal set; }
+		public TouchPhase phase { get; internal set; }
 	}
 
 	public enum KeyCode { Escape = 27 }
@@ -141,10 +144,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		internal static bool touching, buttonDown, buttonUp, escapeHeld, escapeUp;
-		public static bool multiTouchEnabled => true;
+		internal static TouchPhase touchPhase;
+		public static bool multiTouchEnabled { get; set; } = true;
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount => touching ? 1 : 0;
-		public static Touch GetTouch(int index) => new Touch { position = new Vector2(mousePosition.x, mousePosition.y) };
+		public static Touch GetTouch(int index) => new Touch { position = new Vector2(mousePosition.x, mousePosition.y), phase = touchPhase };
 		public static bool GetMouseButtonDown(int button) => button == 0 && buttonDown;
 		public static bool GetMouseButtonUp(int button) => button == 0 && buttonUp;
 		public static bool GetKey(KeyCode key) => key == KeyCode.Escape && escapeHeld;
