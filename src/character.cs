@@ -15,8 +15,9 @@ public class character : MonoBehaviour
 	public virtual void changePose(string poseName){
 		switch(poseName){
 		case "idle":
-			// "idle" returns at once without making the idle object active again.
-			return;
+			idle.active = true;
+			slash.active = false;
+			break;
 		case "slash":
 			idle.active = false;
 			slash.active = true;

@@ -98,8 +98,8 @@ public class gameScript: MonoBehaviour {
 		var bossCard = new int();
 		bossCard = 0;
 		
-		// Stage 99 is endless mode. Its table is drawn at random per question in nextQuestion; 9
-		// here only seeds the first pick and the nigate/tokui keys.
+		// Stage 99 is endless mode. Its table is drawn at random per question in nextQuestion,
+		// which also reads that table's nigate/tokui counts; 9 here only seeds the first pick.
 		if (stageNum == 99) {
 			danNum = 9;
 		} else {
@@ -526,6 +526,8 @@ public class gameScript: MonoBehaviour {
 				// Range with an int upper bound of 10 gives tables 1 to 9, matching the boss1 to
 				// boss9 objects made in mugenBoss.
 				danNum = UnityEngine.Random.Range(1, 10);
+				nigate = PlayerPrefs.GetInt((((selectKiroku.ToString()) + "_nigateDan") + (danNum.ToString())));
+				tokui = PlayerPrefs.GetInt((((selectKiroku.ToString()) + "_tokuiDan") + (danNum.ToString())));
 			}
 			
 			StartCoroutine_Auto(createQuestion(danNum, training, rangeMin, rangeMax));
@@ -648,7 +650,7 @@ public class gameScript: MonoBehaviour {
 			// lower progress.
 			if (nextStatus == 0) {
 				PlayerPrefs.SetInt((((selectKiroku.ToString()) + "_Stage") + (nextStage.ToString())), 1);
-				int newStage = (selectKiroku + ((danNum - 1) * 4));
+				int newStage = nextStage;
 				PlayerPrefs.SetInt("openNewStage", newStage);
 			}
 		}

@@ -94,7 +94,7 @@ public class tTarget_select : MonoBehaviour
 				audioSE.playSE("com_slice");
 				enableTouch = false;
 				setGender(gender);
-				((flurryEvent)GameObject.Find("FlurryEvent").GetComponent(typeof(flurryEvent))).logEvent("CharaBoy");
+				((flurryEvent)GameObject.Find("FlurryEvent").GetComponent(typeof(flurryEvent))).logEvent(gender == 2 ? "CharaGirl" : "CharaBoy");
 				GameObject.Find("but_chosen1").GetComponent<Animation>().Play("click");
 				StartCoroutine(gotoMap());
 				yield break;

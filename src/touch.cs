@@ -21,8 +21,7 @@ public class touch : MonoBehaviour
 	public void Update()
 	{
 		
-		// On multi-touch devices every active touch runs a tap raycast each frame it is held, not
-		// only when it begins.
+		// On multi-touch devices each touch runs a tap raycast once, on the frame it begins.
 		if(supportsMultiTouch){
 			
 			int count = Input.touchCount;
@@ -30,7 +29,7 @@ public class touch : MonoBehaviour
 				
 				for (int i =0; i < count;i++){
 					iv = Input.GetTouch(i);
-					tapAction();	
+					if(iv.phase == TouchPhase.Began) tapAction();	
 				}
 			}
 		}else if(Input.GetMouseButtonDown(0)){
@@ -52,8 +51,9 @@ public class touch : MonoBehaviour
 		RaycastHit hit = new RaycastHit();
 		Ray ray = new Ray();
 
-		// Uses iv, the touch last stored by Update, so the ray follows that touch's position.
-		ray = Camera.main.ScreenPointToRay(iv.position);
+		// Uses iv, the touch last stored by Update, so the ray follows that touch's position; without
+		// multi-touch, the mouse position.
+		ray = Camera.main.ScreenPointToRay(supportsMultiTouch ? (Vector3)iv.position : Input.mousePosition);
 		
 		if(Physics.Raycast(ray,out hit)){
 		    targetObj = hit.transform.gameObject;

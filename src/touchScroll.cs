@@ -67,8 +67,8 @@ public class touchScroll : MonoBehaviour
 						
 		}
 			
-		// GetKey fires every frame Escape is held, so the back action repeats.
-		if (Input.GetKey(KeyCode.Escape))
+		// Read on key release, so one press gives one back action.
+		if (Input.GetKeyUp(KeyCode.Escape))
 		{
 			
 			PushBackKey();

@@ -87,6 +87,10 @@ public class MapTests
 		Play.TapAndWait("dan_stageBut2", 1);
 		Play.Scene("map");
 		Assert.True(Play.Printed("[se] map_notyet"));
+		// A finger held on the button taps it once.
+		Engine.Hold("dan_stageBut2", 0.5f);
+		Engine.Wait(1);
+		Assert.Equal(2, Play.Count("[se] map_notyet"));
 		Play.TapAndWait("dan_stageBut1", 2);
 		Play.Scene("shugyou");
 		Assert.Equal(9, PlayerPrefs.GetInt("selectStage"));

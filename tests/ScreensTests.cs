@@ -71,6 +71,11 @@ public class ScreensTests
 		Assert.Equal(0, PlayerPrefs.GetInt("1_ownNewCard"));
 		Play.TapAndWait("but_ok", 1.5f);
 		Assert.Equal(new Vector3(14, 0, 0), Play.Local("card5"));
+		// The back key held on an open card puts it back once.
+		Play.TapAndWait("card5", 1);
+		Engine.Back(0.6f);
+		Engine.Wait(1.5f);
+		Assert.Equal(2, Play.Count("[se] com_back"));
 		Engine.Back();
 		Engine.Wait(1);
 		Play.Scene("map");

@@ -30,7 +30,7 @@ public class StageTests
 		Assert.Equal(1, PlayerPrefs.GetInt("1_Stage6"));
 		Assert.Equal(9, PlayerPrefs.GetInt("1_correct"));
 		Assert.Equal(9, PlayerPrefs.GetInt("1_tokuiDan2"));
-		Assert.True(PlayerPrefs.GetInt("openNewStage") > 0);
+		Assert.Equal(6, PlayerPrefs.GetInt("openNewStage"));
 		Play.NoErrors();
 	}
 
@@ -54,9 +54,18 @@ public class StageTests
 	[Fact]
 	public void EndlessModeBringsEveryBossAndBossStageItsOwn()
 	{
-		OpenStage(99);
+		OpenStage(99, "1_tokuiDan9", 50);
 		Play.WaitForQuestion();
 		for (int i = 1; i < 10; i++) Assert.Equal("bossPosition", Engine.Lookup("boss" + i).transform.parent.gameObject.name);
+		// Each right answer counts for the table drawn for it.
+		int[] right = new int[10];
+		for (int q = 0; q < 3; q++)
+		{
+			right[int.Parse(Play.Sprite("numbers_1").Substring(9))]++;
+			Engine.Tap("chosen" + gameScript.rightChoice);
+			Play.WaitForQuestion();
+		}
+		for (int t = 1; t < 10; t++) Assert.Equal((t == 9 ? 50 : 0) + right[t], PlayerPrefs.GetInt("1_tokuiDan" + t));
 		OpenStage(12);
 		Play.WaitForQuestion();
 		Assert.Equal("Boss", Engine.Lookup("boss3(Clone)").transform.parent.gameObject.name);

@@ -32,11 +32,15 @@ public class TitleSelectTests
 
 	// Job 2
 	[Theory]
-	[InlineData("but_3", 3, "select")]
-	[InlineData("but_2", 2, "map")]
-	public void SlotButtonStoresSlotAndOpensSelectOrMap(string button, int slot, string scene)
+	[InlineData("but_3", 3, "select", true)]
+	[InlineData("but_2", 2, "map", true)]
+	[InlineData("but_2", 2, "map", false)]
+	public void SlotButtonStoresSlotAndOpensSelectOrMap(string button, int slot, string scene, bool multiTouch)
 	{
-		Play.Open("title", "2_genderUser", 2);
+		Play.Fresh("2_genderUser", 2);
+		Input.multiTouchEnabled = multiTouch;
+		Engine.Load("title");
+		Engine.Frame();
 		Play.TapAndWait(button, 2);
 		Play.Scene(scene);
 		Assert.Equal(slot, PlayerPrefs.GetInt("selectKiroku"));
