@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -153,9 +152,9 @@ public class tTarget_map : MonoBehaviour
 			GameObject.Find("but_recieve").GetComponent<Animation>().Play("click");
 			// Claiming the bonus clears this save slot's flag and stores today's day and month as
 			// separate strings under keys prefixed with the slot number.
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(selectKiroku.ToString(), "_dailybonusFlag"), 0);
-			PlayerPrefs.SetString(RuntimeServices.op_Addition(selectKiroku.ToString(), "_lastAccessDay"), DateTime.Now.Day.ToString());
-			PlayerPrefs.SetString(RuntimeServices.op_Addition(selectKiroku.ToString(), "_lastAccessMonth"), DateTime.Now.Month.ToString());
+			PlayerPrefs.SetInt(selectKiroku + "_dailybonusFlag", 0);
+			PlayerPrefs.SetString(selectKiroku + "_lastAccessDay", DateTime.Now.Day.ToString());
+			PlayerPrefs.SetString(selectKiroku + "_lastAccessMonth", DateTime.Now.Month.ToString());
 			yield return new WaitForSeconds(0.4f);
 			Application.LoadLevel("treasure");
 		}
@@ -230,7 +229,7 @@ public class tTarget_map : MonoBehaviour
 				yield return new WaitForSeconds(0.4f);
 				StartCoroutine_Auto(((blackTrans)GameObject.Find("PlaneBlack").GetComponent(typeof(blackTrans))).fadeInOut(10f, 0.5f, true));
 				yield return new WaitForSeconds(1f);
-				((flurryEvent)GameObject.Find("FlurryEvent").GetComponent(typeof(flurryEvent))).logEvent(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("stage", tempDan.ToString()), "x"), obNum));
+				((flurryEvent)GameObject.Find("FlurryEvent").GetComponent(typeof(flurryEvent))).logEvent("stage" + tempDan + "x" + obNum);
 				Application.LoadLevel("shugyou");
 			}
 			else

@@ -4,10 +4,6 @@ using System;
 
 using System.Collections;
 
-using Boo.Lang.Runtime;
-
-using UnityScript.Lang;
-
 
 
 [Serializable]
@@ -245,11 +241,11 @@ public class treasureScript : MonoBehaviour
 
 			// The counter is kept per save slot, e.g. slot 3 uses "3_ownNewCard", and a missing
 			// key starts from 0.
-			int newCardCount = PlayerPrefs.GetInt(RuntimeServices.op_Addition(selectKiroku.ToString(), "_ownNewCard"));
+			int newCardCount = PlayerPrefs.GetInt(selectKiroku + "_ownNewCard");
 
 			newCardCount++;
 
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition(selectKiroku.ToString(), "_ownNewCard"), newCardCount);
+			PlayerPrefs.SetInt(selectKiroku + "_ownNewCard", newCardCount);
 
 		}
 
@@ -276,7 +272,7 @@ public class treasureScript : MonoBehaviour
 	{
 
 		// Loads the prefab by number, e.g. card 305 loads "card/card305".
-		GameObject cardAnimation = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(RuntimeServices.op_Addition("card/card", (object)cardNo)));
+		GameObject cardAnimation = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("card/card" + cardNo));
 
 		cardAnimation.transform.parent = ((GameObject)GameObject.Find("CardAnimation")).transform;
 
@@ -285,24 +281,12 @@ public class treasureScript : MonoBehaviour
 
 		cardAnimation.transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
 
-		Transform t = default;
-
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(cardAnimation.transform);
-
 		// Only direct children are visited, and each is expected to have a SpriteRenderer.
-		while (enumerator.MoveNext())
+		foreach (Transform t in cardAnimation.transform)
 
 		{
 
-			object current = enumerator.Current;
-
-			if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
-
-			t = (Transform)current;
-
-			((SpriteRenderer)((Component)t).GetComponent(typeof(SpriteRenderer))).sortingOrder = 1;
-
-			UnityRuntimeServices.Update(enumerator, t);
+			((SpriteRenderer)t.GetComponent(typeof(SpriteRenderer))).sortingOrder = 1;
 
 		}
 
