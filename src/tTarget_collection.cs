@@ -26,8 +26,7 @@ public class tTarget_collection : MonoBehaviour {
 			case "card":
 						// A card animation only starts while shousaiScr on collectionScript is
 						// false.
-						bool newSSr = collectionScript.shousaiScr;
-						if(newSSr == false){
+						if(!collectionScript.shousaiScr){
 							StartCoroutine(((collectionScript)(GameObject.Find("collectionScript").GetComponent(typeof(collectionScript)))).cardAnimation(int.Parse(cardNum)));
 						}
 						break;

@@ -53,8 +53,7 @@ public class tTarget_map : MonoBehaviour
 			StartCoroutine_Auto(clickAction(objName));
 			yield break;
 		}
-		string a = objName;
-		if (a == "but_qAni")
+		if (objName == "but_qAni")
 		{
 			audioScript.playSE("com_back");
 			enableClick = false;
@@ -67,18 +66,17 @@ public class tTarget_map : MonoBehaviour
 			enableClick = true;
 			yield break;
 		}
-		if (a == "but_closeAni")
+		if (objName == "but_closeAni")
 		{
 			audioScript.playSE("com_back");
 			StartCoroutine_Auto(jumpOutofDan("but_closeAni"));
 			openDanFlg = false;
 			yield break;
 		}
-		if (a == "mugenIcon")
+		if (objName == "mugenIcon")
 		{
 			enableClick = false;
-			bool mugenIcon = mapScript.mugenIcon;
-			if (mugenIcon)
+			if (mapScript.mugenIcon)
 			{
 				audioScript.playSE("map_start");
 				StartCoroutine_Auto(clickAnimate(objName, true));
@@ -101,7 +99,7 @@ public class tTarget_map : MonoBehaviour
 			}
 			yield break;
 		}
-		if (a == "but_collection")
+		if (objName == "but_collection")
 		{
 			enableClick = false;
 			audioScript.playSE("com_click");
@@ -112,7 +110,7 @@ public class tTarget_map : MonoBehaviour
 			Application.LoadLevel("collection");
 			yield break;
 		}
-		if (a == "but_status")
+		if (objName == "but_status")
 		{
 			enableClick = false;
 			audioScript.playSE("com_click");
@@ -123,7 +121,7 @@ public class tTarget_map : MonoBehaviour
 			Application.LoadLevel("status");
 			yield break;
 		}
-		if (a == "return")
+		if (objName == "return")
 		{
 			enableClick = false;
 			audioScript.playSE("com_back");
@@ -134,7 +132,7 @@ public class tTarget_map : MonoBehaviour
 			Application.LoadLevel("title");
 			yield break;
 		}
-		if (a == "tableAni")
+		if (objName == "tableAni")
 		{
 			enableClick = false;
 			audioScript.playSE("com_click");
@@ -145,7 +143,7 @@ public class tTarget_map : MonoBehaviour
 			Application.LoadLevel("table");
 			yield break;
 		}
-		if (a == "but_recieve")
+		if (objName == "but_recieve")
 		{
 			enableClick = false;
 			audioScript.playSE("com_click");

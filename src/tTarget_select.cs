@@ -31,9 +31,7 @@ public class tTarget_select : MonoBehaviour
 	{
 		if (enableTouch)
 		{
-			string s1;
-			s1 = objName;
-			if (s1 == "return")
+			if (objName == "return")
 			{
 				enableTouch = false;
 				GameObject.Find("return").GetComponent<Animation>().Play("click");
@@ -42,7 +40,7 @@ public class tTarget_select : MonoBehaviour
 				Application.LoadLevel("title");
 				yield break;
 			}
-			if (s1 == "sBoy")
+			if (objName == "sBoy")
 			{
 				// Acts only on the first pick or when switching from girl, so tapping the already
 				// selected boy does nothing.
@@ -66,7 +64,7 @@ public class tTarget_select : MonoBehaviour
 				}
 				yield break;
 			}
-			if (s1 == "sGirl")
+			if (objName == "sGirl")
 			{
 				// Mirrors the boy branch: acts only on the first pick or when switching from boy.
 				if (!firstAct || gender == 1)
@@ -89,7 +87,7 @@ public class tTarget_select : MonoBehaviour
 			}
 			// Before any pick, gender is still 0, and that is what gets saved. The footer with
 			// this button only appears after the first pick.
-			if (s1 == "but_chosen1")
+			if (objName == "but_chosen1")
 			{
 				audioSE.playSE("com_slice");
 				enableTouch = false;

@@ -27,9 +27,7 @@ public class tTarget_status : MonoBehaviour
 		GameObject tObject = null;
 		if (enableTouch)
 		{
-			string s2;
-			s2 = objName;
-			if (s2 == "return")
+			if (objName == "return")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_back");
@@ -41,7 +39,7 @@ public class tTarget_status : MonoBehaviour
 				Application.LoadLevel("map");
 				yield break;
 			}
-			if (s2 == "sBonus100")
+			if (objName == "sBonus100")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_slice");
@@ -58,7 +56,7 @@ public class tTarget_status : MonoBehaviour
 				Application.LoadLevel("treasure");
 				yield break;
 			}
-			if (s2 == "sBonus300")
+			if (objName == "sBonus300")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_slice");
@@ -70,7 +68,7 @@ public class tTarget_status : MonoBehaviour
 				Application.LoadLevel("treasure");
 				yield break;
 			}
-			if (s2 == "sBonus600")
+			if (objName == "sBonus600")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_slice");
@@ -82,7 +80,7 @@ public class tTarget_status : MonoBehaviour
 				Application.LoadLevel("treasure");
 				yield break;
 			}
-			if (s2 == "sBonus1000")
+			if (objName == "sBonus1000")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_slice");

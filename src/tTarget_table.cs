@@ -22,16 +22,14 @@ public class tTarget_table : MonoBehaviour
 		string tableNum = objName.Substring(1,1);
 		if (enableBool)
 		{
-			string s3;
-			s3 = disBut;
-			if (s3 == "ani")
+			if (disBut == "ani")
 			{
 				GameObject.Find(("t" + tableNum + "ani")).GetComponent<Animation>().Play("click");
 				((tableScript)GameObject.Find("tableScript").GetComponent(typeof(tableScript))).showTable(int.Parse(tableNum));
 				yield break;
 			}
 			// "tur" is the slice of "return" at offset 2.
-			if (s3 == "tur")
+			if (disBut == "tur")
 			{
 				enableBool = false;
 				GameObject.Find("return").GetComponent<Animation>().Play("click");

@@ -24,9 +24,7 @@ public class tTarget_title : MonoBehaviour
 		int selectKiroku = default(int);
 		if (enableTouch)
 		{
-			string s4;
-			s4 = objName;
-			if (s4 == "but_1")
+			if (objName == "but_1")
 			{
 				// Touch stays disabled after a slot is picked, because the title script's
 				// startScene takes over from here.
@@ -39,7 +37,7 @@ public class tTarget_title : MonoBehaviour
 				slashAnimate(tObject);
 				yield break;
 			}
-			if (s4 == "but_2")
+			if (objName == "but_2")
 			{
 				enableTouch = false;
 				selectKiroku = 2;
@@ -48,7 +46,7 @@ public class tTarget_title : MonoBehaviour
 				slashAnimate(tObject);
 				yield break;
 			}
-			if (s4 == "but_3")
+			if (objName == "but_3")
 			{
 				enableTouch = false;
 				selectKiroku = 3;
@@ -57,7 +55,7 @@ public class tTarget_title : MonoBehaviour
 				slashAnimate(tObject);
 				yield break;
 			}
-			if (s4 == "free_link")
+			if (objName == "free_link")
 			{
 				enableTouch = false;
 				audioScript.playSE("com_click");

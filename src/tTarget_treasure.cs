@@ -22,11 +22,9 @@ public class tTarget_treasure : MonoBehaviour
 
 	public virtual IEnumerator tapObject( string objName )
 	{
-		string s5;
-		s5 = objName;
 		// The chest opens once. openChest stays false afterward and is exposed through
 		// GeetOpenChestFlg.
-		if (s5 == "chestAnimation")
+		if (objName == "chestAnimation")
 		{
 			// Not gated by enableBool, so the chest can still be opened while quitting.
 			if (openChest)
@@ -37,7 +35,7 @@ public class tTarget_treasure : MonoBehaviour
 		}
 		else
 		{
-			if (s5 == "but_quit_ani")
+			if (objName == "but_quit_ani")
 			{
 				if (enableBool)
 				{
