@@ -604,7 +604,7 @@ public class gameScript: MonoBehaviour {
 		
 		audioSE.playSE("game_clear");
 		audioSE.playSE("game_blowup");
-		bool tT = saveData();
+		bool goTreasure = saveData();
 		wellDoneParticle.active = true;
 		blowupDoor(GameObject.Find("chosen1"), GameObject.Find("ParticleSmoke"));
 		blowupDoor(GameObject.Find("chosen2"), GameObject.Find("ParticleSmoke2"));
@@ -613,7 +613,7 @@ public class gameScript: MonoBehaviour {
 		yield return new WaitForSeconds((float) 3);
 		StartCoroutine_Auto(((blackTrans) GameObject.Find("PlaneBlack").GetComponent(typeof(blackTrans))).fadeInOut(10, 0.5f, true));
 		yield return new WaitForSeconds((float) 1);
-		toTreasure(tT);
+		toTreasure(goTreasure);
 	}
 	
 	public virtual bool saveData() {

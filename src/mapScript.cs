@@ -81,10 +81,10 @@ public class mapScript : MonoBehaviour {
 	virtual public void readData(){			// データ読み込み
 		// 記録番号とキャラクターを取得
 		selectKiroku = PlayerPrefs.GetInt("selectKiroku");
-		int num = PlayerPrefs.GetInt(selectKiroku.ToString()+"_genderUser");
+		int gender = PlayerPrefs.GetInt(selectKiroku.ToString()+"_genderUser");
 		GameObject characterObj = null;
 		// A value of 1 loads Kmaru; any other value, including a missing key, loads Kzha.
-		if(num == 1) characterObj = (GameObject)Instantiate(Resources.Load("character/Kmaru"));
+		if(gender == 1) characterObj = (GameObject)Instantiate(Resources.Load("character/Kmaru"));
 		else characterObj = (GameObject)Instantiate(Resources.Load("character/Kzha"));
 
 		characterObj.transform.parent = GameObject.Find("CharaPos").transform;
@@ -97,8 +97,8 @@ public class mapScript : MonoBehaviour {
 		for(int i=1;i<37;i++) stageArray[i] = PlayerPrefs.GetInt(selectKiroku.ToString()+"_Stage"+i);
 		
 		// 現在の段情報を取得 又は ダイレクトジャンプ
-		int num0 = PlayerPrefs.GetInt("currentDan");
-		jumpTo(num0);
+		int currentDan = PlayerPrefs.GetInt("currentDan");
+		jumpTo(currentDan);
 	}
 	// 新カード・限定カードのアイコンチェック
 	virtual public void checkNewCard(){

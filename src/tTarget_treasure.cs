@@ -23,7 +23,7 @@ public class tTarget_treasure : MonoBehaviour
 	public virtual IEnumerator tapObject( string objName )
 	{
 		// The chest opens once. openChest stays false afterward and is exposed through
-		// GeetOpenChestFlg.
+		// GetOpenChestFlg.
 		if (objName == "chestAnimation")
 		{
 			// Not gated by enableBool, so the chest can still be opened while quitting.
@@ -68,7 +68,7 @@ public class tTarget_treasure : MonoBehaviour
 		((Animator)slash.GetComponent(typeof(Animator))).SetTrigger("slash");
 	}
 
-	public virtual bool GeetOpenChestFlg()
+	public virtual bool GetOpenChestFlg()
 	{
 		return openChest;
 	}

@@ -6,7 +6,7 @@ public class touch : MonoBehaviour
 {
 	
 	public GameObject targetObject;
-	Touch iv;
+	Touch lastTouch;
 	bool supportsMultiTouch;
 	
 	public void Start()
@@ -28,8 +28,8 @@ public class touch : MonoBehaviour
 			if(count>0){
 				
 				for (int i =0; i < count;i++){
-					iv = Input.GetTouch(i);
-					if(iv.phase == TouchPhase.Began) tapAction();	
+					lastTouch = Input.GetTouch(i);
+					if(lastTouch.phase == TouchPhase.Began) tapAction();	
 				}
 			}
 		}else if(Input.GetMouseButtonDown(0)){
@@ -51,9 +51,9 @@ public class touch : MonoBehaviour
 		RaycastHit hit = new RaycastHit();
 		Ray ray = new Ray();
 
-		// Uses iv, the touch last stored by Update, so the ray follows that touch's position; without
-		// multi-touch, the mouse position.
-		ray = Camera.main.ScreenPointToRay(supportsMultiTouch ? (Vector3)iv.position : Input.mousePosition);
+		// Uses lastTouch, the touch last stored by Update, so the ray follows that touch's position;
+		// without multi-touch, the mouse position.
+		ray = Camera.main.ScreenPointToRay(supportsMultiTouch ? (Vector3)lastTouch.position : Input.mousePosition);
 		
 		if(Physics.Raycast(ray,out hit)){
 		    targetObj = hit.transform.gameObject;
@@ -203,7 +203,7 @@ public class touch : MonoBehaviour
 			
 			// Quit only once the box animation flag is set, no chest is open and no button
 			// animation is playing.
-			if(!targetObject.GetComponent<tTarget_treasure>().GeetOpenChestFlg()
+			if(!targetObject.GetComponent<tTarget_treasure>().GetOpenChestFlg()
 			   && !GetComponent<treasureScript>().GetAnimationBtnPlaying()
 			   && GetComponent<treasureScript>().GetOpenBoxAnimationFlg()){
 				
