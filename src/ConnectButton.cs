@@ -23,7 +23,7 @@ public class ConnectButton : MonoBehaviour
     {
         if (this.androidApp)
         {
-            ((Component) this).GetComponent<Animation>().Play("click");
+            this.GetComponent<Animation>().Play("click");
             // Lets the click animation play before acting.
             yield return new WaitForSeconds(0.6f);
             this.connectAction();
@@ -33,17 +33,17 @@ public class ConnectButton : MonoBehaviour
             this.downBool = true;
             // Places the 3secRule marker at the button's x and 1.1 units above it while the button
             // is held.
-            float x = ((Component) this).transform.position.x;
+            float x = this.transform.position.x;
             Vector3 vector = this.tsR.transform.position;
             float num = x;
             vector.x = num;
             Vector3 vector2 = this.tsR.transform.position = vector;
-            float y = ((Component) this).transform.position.y + 1.1f;
+            float y = this.transform.position.y + 1.1f;
             Vector3 vector3 = this.tsR.transform.position;
             float num2 = y;
             vector3.y = num2;
             Vector3 vector4 = this.tsR.transform.position = vector3;
-            ((Component) this).GetComponent<Animation>().Play("click");
+            this.GetComponent<Animation>().Play("click");
             this.startTime = Time.time;
         }
     }

@@ -20,7 +20,7 @@ public class FollowTransform : MonoBehaviour
 
 	{
 
-		thisTransform = ((Component)this).transform;
+		thisTransform = transform;
 
 	}
 

@@ -33,7 +33,7 @@ public class collectionScript : MonoBehaviour
 
 	public virtual void callCard()
 	{
-		int[] cardTArray = (int[])((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardTNum();
+		int[] cardTArray = ((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardTNum();
 		for (int i = 1; i < cardTArray[0] + 1; i++)
 		{
 			loadCard(i);
@@ -63,7 +63,7 @@ public class collectionScript : MonoBehaviour
 	/// </summary>
 	public virtual void loadCard(int cardNum)
 	{
-		int cardValue = (int)((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardValue(selectKiroku, cardNum);
+		int cardValue = ((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardValue(selectKiroku, cardNum);
 		GameObject cardLoad = null;
 		if (cardValue > 0)
 		{
@@ -146,7 +146,7 @@ public class collectionScript : MonoBehaviour
 	{
 		// Viewing a new card (value 1) saves it as 2, so it is no longer flagged and the new-card
 		// count drops by one.
-		int cV = (int)((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardValue(selectKiroku, cardNum);
+		int cV = ((card)GameObject.Find("cardScript").GetComponent(typeof(card))).cardValue(selectKiroku, cardNum);
 		if (cV == 1)
 		{
 			UnityEngine.Object.Destroy(GameObject.Find("newIcon" + cardNum));

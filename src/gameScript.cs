@@ -391,7 +391,7 @@ public class gameScript: MonoBehaviour {
 				PlayerPrefs.SetInt("bossCard", 0);
 			}
 			
-			yield return new WaitForSeconds((float) 0.8);
+			yield return new WaitForSeconds(0.8f);
 			audioSE.playSE("game_treasure");
 			chestObj.GetComponent<Animation>().Play("treasureJump");
 			float chestPos;
@@ -400,12 +400,12 @@ public class gameScript: MonoBehaviour {
 			// With tNum 15 the chest goes to (3*2+2.8)-0.4 = 8.4, just past the last upper orb at
 			// x=6.
 			if (tNum > 12) {
-				chestPos = (((float) (tNum - 12) * 2) + (float) 2.8);
-				GameObject.Find("chest").transform.localPosition = new Vector3((chestPos - (float) 0.4), (float) 0.94, (float) 0);
+				chestPos = (((tNum - 12) * 2) + 2.8f);
+				GameObject.Find("chest").transform.localPosition = new Vector3((chestPos - 0.4f), 0.94f, 0);
 			} else {
 				// With tNum 9 the chest sits at 9*2+2.8 = 20.8, beyond the last orb at x=18.
-				chestPos = (((float) tNum * 2) + (float) 2.8);
-				GameObject.Find("chest").transform.localPosition = new Vector3(chestPos, (float) - 0.94, (float) 0);
+				chestPos = ((tNum * 2) + 2.8f);
+				GameObject.Find("chest").transform.localPosition = new Vector3(chestPos, -0.94f, 0);
 			}
 		}
 	}
@@ -435,7 +435,7 @@ public class gameScript: MonoBehaviour {
 	}
 	
 	public virtual IEnumerator loadObject() {
-		yield return new WaitForSeconds((float) 0);
+		yield return new WaitForSeconds(0);
 		GameObject bG = null;
 		int mode = bossBool;
 		if (mode == 0) {
@@ -448,11 +448,11 @@ public class gameScript: MonoBehaviour {
 			bG = ((GameObject) Instantiate((Resources.Load("set/BG_mugen"))));
 		}
 		bG.transform.parent = GameObject.Find("BG").transform;
-		bG.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+		bG.transform.localPosition = new Vector3(0, 0, 0);
 	}
 	
 	public virtual IEnumerator loadCharacter() {
-		yield return new WaitForSeconds((float) 0);
+		yield return new WaitForSeconds(0);
 		GameObject boss = null;
 		int mode = bossBool;
 		if (mode == 0) {
@@ -463,9 +463,9 @@ public class gameScript: MonoBehaviour {
 			}
 			
 			boss.transform.parent = GameObject.Find("Kazumaru").transform;
-			boss.transform.localScale = new Vector3((float) 0.8, (float) 0.8, (float) 1);
-			boss.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
-			(boss as UnityEngine.Object).name = "kazu";
+			boss.transform.localScale = new Vector3(0.8f, 0.8f, 1);
+			boss.transform.localPosition = new Vector3(0, 0, 0);
+			boss.name = "kazu";
 		} else if (mode == 3) {
 			if (selectGender == 1) {
 				boss = ((GameObject) Instantiate((Resources.Load("character/KmaruMulti"))));
@@ -474,13 +474,13 @@ public class gameScript: MonoBehaviour {
 			}
 			
 			boss.transform.parent = GameObject.Find("Kazumaru").transform;
-			boss.transform.localScale = new Vector3((float) 0.8, (float) 0.8, (float) 1);
-			boss.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
-			(boss as UnityEngine.Object).name = "kazu";
+			boss.transform.localScale = new Vector3(0.8f, 0.8f, 1);
+			boss.transform.localPosition = new Vector3(0, 0, 0);
+			boss.name = "kazu";
 		} else if (mode == 6) {
 			boss = ((GameObject) Instantiate((Resources.Load(("character/boss" + (danNum))))));
 			boss.transform.parent = GameObject.Find("Boss").transform;
-			boss.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+			boss.transform.localPosition = new Vector3(0, 0, 0);
 		} else if (mode == 9) {
 			if (selectGender == 1) {
 				boss = ((GameObject) Instantiate((Resources.Load("character/KmaruMulti"))));
@@ -489,9 +489,9 @@ public class gameScript: MonoBehaviour {
 			}
 			
 			boss.transform.parent = GameObject.Find("Kazumaru").transform;
-			boss.transform.localScale = new Vector3((float) 0.8, (float) 0.8, (float) 1);
-			boss.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
-			(boss as UnityEngine.Object).name = "kazu";
+			boss.transform.localScale = new Vector3(0.8f, 0.8f, 1);
+			boss.transform.localPosition = new Vector3(0, 0, 0);
+			boss.name = "kazu";
 			mugenBoss();
 		}
 	}
@@ -500,10 +500,10 @@ public class gameScript: MonoBehaviour {
 		for (var i = 1; i < 10; (i)++) {
 			GameObject wf = null;
 			wf = ((GameObject) Instantiate((Resources.Load(("character/boss" + (i))))));
-			(wf as UnityEngine.Object).name = ("boss" + (i));
+			wf.name = ("boss" + (i));
 			wf.transform.parent = GameObject.Find("bossPosition").transform;
-			wf.transform.localScale = new Vector3((float) 1, (float) 1, (float) 1);
-			wf.transform.localPosition = new Vector3((float) 100, (float) 0, (float) 0);
+			wf.transform.localScale = new Vector3(1, 1, 1);
+			wf.transform.localPosition = new Vector3(100, 0, 0);
 		}
 	}
 	
@@ -522,7 +522,7 @@ public class gameScript: MonoBehaviour {
 			// Endless mode parks the previous boss off-screen at x=100 before drawing the next
 			// table; changeQuestion brings the new one back to x=0.
 			if (bossBool == 9) {
-				GameObject.Find(("boss" + (danNum))).transform.localPosition = new Vector3((float) 100, (float) 0, (float) 0);
+				GameObject.Find(("boss" + (danNum))).transform.localPosition = new Vector3(100, 0, 0);
 				// Range with an int upper bound of 10 gives tables 1 to 9, matching the boss1 to
 				// boss9 objects made in mugenBoss.
 				danNum = UnityEngine.Random.Range(1, 10);
@@ -536,7 +536,7 @@ public class gameScript: MonoBehaviour {
 	
 	public virtual IEnumerator startScreen() {
 		audioSE.playSE("game_dong");
-		yield return new WaitForSeconds((float) 0.5);
+		yield return new WaitForSeconds(0.5f);
 	}
 	
 	public virtual IEnumerator zanki() {
@@ -558,15 +558,15 @@ public class gameScript: MonoBehaviour {
 				lifeIcon = GameObject.Find("lifeG");
 			}
 			
-			GameObject newZanki = ((GameObject) GameObject.Instantiate((UnityEngine.Object) (lifeIcon), new Vector3((float) 0, (float) 0, (float) 0), Quaternion.identity));
+			GameObject newZanki = ((GameObject) GameObject.Instantiate(lifeIcon, new Vector3(0, 0, 0), Quaternion.identity));
 			newZanki.transform.parent = GameObject.Find("Zanki").transform;
 			// Icons stack downward 0.85 apart; the third sits at y = -1.7. The name lifeN lets
 			// zankiErase remove the top remaining life by number.
-			newZanki.transform.localPosition = new Vector3((float) 0, (float) (0 - (0.85f * (float) (i - 1))), (float) 0);
+			newZanki.transform.localPosition = new Vector3(0, (0 - (0.85f * (i - 1))), 0);
 			newZanki.name = ("life" + (i));
-			yield return new WaitForSeconds((float) 0.15);
+			yield return new WaitForSeconds(0.15f);
 		}
-		yield return new WaitForSeconds((float) 0.2);
+		yield return new WaitForSeconds(0.2f);
 	}
 	
 	public virtual int zankiFind() {
@@ -610,9 +610,9 @@ public class gameScript: MonoBehaviour {
 		blowupDoor(GameObject.Find("chosen2"), GameObject.Find("ParticleSmoke2"));
 		blowupDoor(GameObject.Find("chosen3"), GameObject.Find("ParticleSmoke3"));
 		UnityEngine.Object.Destroy(GameObject.Find("Question"));
-		yield return new WaitForSeconds((float) 3);
+		yield return new WaitForSeconds(3);
 		StartCoroutine_Auto(((blackTrans) GameObject.Find("PlaneBlack").GetComponent(typeof(blackTrans))).fadeInOut(10, 0.5f, true));
-		yield return new WaitForSeconds((float) 1);
+		yield return new WaitForSeconds(1);
 		toTreasure(goTreasure);
 	}
 	
@@ -688,7 +688,7 @@ public class gameScript: MonoBehaviour {
 		bgmObject.GetComponent<AudioSource>().Stop();
 		GameObject.Find("bgm_fail").GetComponent<AudioSource>().Play();
 		saveStatus(correctCount,wrongCount);
-		yield return new WaitForSeconds((float) 1);
+		yield return new WaitForSeconds(1);
 		tTarget_game.enableClick = true;
 		GameObject.Find("but_quit_ani").GetComponent<Animation>().Play("but_footer_in");
 		(GameObject.Find("FailGame").GetComponent(typeof(Animator)) as Animator).Play("halffade", -1, 0f);
@@ -698,14 +698,14 @@ public class gameScript: MonoBehaviour {
 		// Orbs 1 to 12 form the bottom row at x = 2, 4, …, 24; orbs 13 and up form a second row at
 		// y=2 starting over at x=2.
 		for (var i = 1; i < (orbNumber + 1); (i)++) {
-			GameObject cO = ((GameObject) Instantiate((GameObject.Find("orb")), new Vector3((float) (i * 2), (float) 0, (float) 0), Quaternion.identity));
+			GameObject cO = ((GameObject) Instantiate((GameObject.Find("orb")), new Vector3((i * 2), 0, 0), Quaternion.identity));
 			cO.name = ("orb" + (i));
 			cO.transform.parent = GameObject.Find("orbGround").transform;
-			cO.transform.localScale = new Vector3((float) 0.5, (float) 0.5, (float) 0.5);
+			cO.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 			if (i > 12) {
-				cO.transform.localPosition = new Vector3((float) ((i - 12) * 2), (float) 2, (float) 0);
+				cO.transform.localPosition = new Vector3(((i - 12) * 2), 2, 0);
 			} else {
-				cO.transform.localPosition = new Vector3((float) (i * 2), (float) 0, (float) 0);
+				cO.transform.localPosition = new Vector3((i * 2), 0, 0);
 			}
 		}
 	}
@@ -759,7 +759,7 @@ public class gameScript: MonoBehaviour {
 		cn1.GetComponent<Animation>().Play("cn_hide");
 		cn2.GetComponent<Animation>().Play("cn_hide");
 		cn3.GetComponent<Animation>().Play("cn_hide");
-		yield return new WaitForSeconds((float) 0.4);
+		yield return new WaitForSeconds(0.4f);
 		audioSE.playSE("game_help");
 		Vector3 missPos = GameObject.Find("miss").transform.localPosition;
 		missPos.x = 0;
@@ -772,11 +772,11 @@ public class gameScript: MonoBehaviour {
 		// Penalty round: one plate per multiplier, each cloned from the onigiri object for the
 		// current table. placePlate lays out only counts of 1 to 9.
 		for (var i = 1; i < (oneT + 1); (i)++) {
-			GameObject onigiriPlate = ((GameObject) GameObject.Instantiate((UnityEngine.Object) (GameObject.Find(("onigiri" + (twoT)))), new Vector3((float) 0, (float) 0, (float) 0), Quaternion.identity));
+			GameObject onigiriPlate = ((GameObject) GameObject.Instantiate(GameObject.Find(("onigiri" + (twoT))), new Vector3(0, 0, 0), Quaternion.identity));
 			onigiriPlate.transform.parent = GameObject.Find("miss_set").transform;
 			onigiriPlate.name = ("onigiriC" + (i));
 			float[] platePos = placePlate(oneT, i);
-			onigiriPlate.transform.localPosition = new Vector3(platePos[0], platePos[1], (float) 0);
+			onigiriPlate.transform.localPosition = new Vector3(platePos[0], platePos[1], 0);
 		}
 	}
 	
@@ -954,7 +954,7 @@ public class gameScript: MonoBehaviour {
 	}
 	
 	public virtual IEnumerator onigiri(GameObject obj) {
-		GameObject oniPar = ((GameObject) GameObject.Instantiate((UnityEngine.Object) (GameObject.Find("ParticleOnigiri")), new Vector3((float) 0, (float) 0, (float) 0), Quaternion.identity));
+		GameObject oniPar = ((GameObject) GameObject.Instantiate(GameObject.Find("ParticleOnigiri"), new Vector3(0, 0, 0), Quaternion.identity));
 		oniPar.transform.position = obj.transform.position;
 		(oniPar.GetComponent(typeof(ParticleSystem)) as ParticleSystem).GetComponent<Renderer>().sortingOrder = 100;
 		UnityEngine.Object.Destroy(obj);
@@ -979,7 +979,7 @@ public class gameScript: MonoBehaviour {
 		GameObject.Find("miss").transform.localPosition = missPos;
 		tTarget_game.stagePhase = "game";
 		GameObject.Find("but_quit_ani").GetComponent<Animation>().Play("but_footer_out");
-		yield return new WaitForSeconds((float) 0.4);
+		yield return new WaitForSeconds(0.4f);
 		nextQuestion();
 	}
 	
@@ -997,7 +997,7 @@ public class gameScript: MonoBehaviour {
 			int tens = ((i % 100) - ones) / 10;
 			((SpriteRenderer) GameObject.Find("missN_1").GetComponent(typeof(SpriteRenderer))).sprite = numSprite[ones];
 			((SpriteRenderer) GameObject.Find("missN_2").GetComponent(typeof(SpriteRenderer))).sprite = numSprite[tens];
-			yield return new WaitForSeconds((float) 0.05);
+			yield return new WaitForSeconds(0.05f);
 		}
 	}
 	
@@ -1012,7 +1012,7 @@ public class gameScript: MonoBehaviour {
 		
 		yield return StartCoroutine_Auto(doorAnimation(chosenNum));
 		if (bossBool != 6) {
-			yield return new WaitForSeconds((float) 0.8);
+			yield return new WaitForSeconds(0.8f);
 		}
 		
 		nextQuestion();
@@ -1043,7 +1043,7 @@ public class gameScript: MonoBehaviour {
 			bossAnimation(false);
 		}
 		
-		yield return new WaitForSeconds((float) 0.4);
+		yield return new WaitForSeconds(0.4f);
 		audioSE.playSE("game_correct");
 		audioSE.playSE("game_blowup");
 		GameObject pDoorSmoke = GameObject.Find("ParticleDoorSmoke");
@@ -1054,31 +1054,31 @@ public class gameScript: MonoBehaviour {
 			doorPos.x = doorX;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
-			yield return new WaitForSeconds((float) 0.1);
+			yield return new WaitForSeconds(0.1f);
 			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
 			smokePos.x = smokeX;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
-			yield return new WaitForSeconds((float) 0.4);
+			yield return new WaitForSeconds(0.4f);
 		} else if (mode == 3) {
 			int doorX = 0;
 			Vector3 doorPos = cDoor.transform.localPosition;
 			doorPos.x = doorX;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
-			yield return new WaitForSeconds((float) 0.1);
+			yield return new WaitForSeconds(0.1f);
 			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
 			smokePos.x = smokeX;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
-			yield return new WaitForSeconds((float) 0.4);
+			yield return new WaitForSeconds(0.4f);
 		} else if (mode == 6) {
 			GameObject m1 = GameObject.Find("door_makimono_1");
 			GameObject m2 = GameObject.Find("door_makimono_2");
 			GameObject m3 = GameObject.Find("door_makimono_3");
-			yield return new WaitForSeconds((float) 0.2);
+			yield return new WaitForSeconds(0.2f);
 			int chosen = chosenNum;
 			// Boss mode clears the two unchosen scrolls, then resets all three to x=0 and replays
 			// the open animation for the next question.
@@ -1093,7 +1093,7 @@ public class gameScript: MonoBehaviour {
 				blowupDoor(m2, GameObject.Find("ParticleSmoke2"));
 			}
 			
-			yield return new WaitForSeconds((float) 0.5);
+			yield return new WaitForSeconds(0.5f);
 			int m1X = 0;
 			Vector3 m1Pos = m1.transform.localPosition;
 			m1Pos.x = m1X;
@@ -1115,13 +1115,13 @@ public class gameScript: MonoBehaviour {
 			doorPos.x = doorX;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
-			yield return new WaitForSeconds((float) 0.1);
+			yield return new WaitForSeconds(0.1f);
 			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
 			smokePos.x = smokeX;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
-			yield return new WaitForSeconds((float) 0.4);
+			yield return new WaitForSeconds(0.4f);
 		}
 		
 		// Hidden character parked off-screen after every correct answer, whether or not it was
@@ -1139,13 +1139,13 @@ public class gameScript: MonoBehaviour {
 		int door = behindDoor;
 		if (door == 1) {
 			tK.transform.parent = GameObject.Find("p1").transform;
-			tK.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+			tK.transform.localPosition = new Vector3(0, 0, 0);
 		} else if (door == 2) {
 			tK.transform.parent = GameObject.Find("p2").transform;
-			tK.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+			tK.transform.localPosition = new Vector3(0, 0, 0);
 		} else if (door == 3) {
 			tK.transform.parent = GameObject.Find("p3").transform;
-			tK.transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+			tK.transform.localPosition = new Vector3(0, 0, 0);
 		}
 	}
 	
@@ -1206,16 +1206,16 @@ public class gameScript: MonoBehaviour {
 		}
 		
 		GameObject.Find("Main Camera").GetComponent<Animation>().Play("camera_fail");
-		yield return new WaitForSeconds((float) 0.2);
+		yield return new WaitForSeconds(0.2f);
 		orbOff(qNum);
 		// No lives left: the stage fails and the penalty round is skipped.
 		if (missCount < 1) {
 			tTarget_game.stagePhase = "fin";
-			yield return new WaitForSeconds((float) 0.5);
+			yield return new WaitForSeconds(0.5f);
 			StartCoroutine_Auto(failStage());
 		} else {
 			tTarget_game.stagePhase = "miss";
-			yield return new WaitForSeconds((float) 0.2);
+			yield return new WaitForSeconds(0.2f);
 			// One plate per multiplier of the missed question; onigiri decrements this toward
 			// zero.
 			onigiriCount = secNum;
@@ -1252,7 +1252,7 @@ public class gameScript: MonoBehaviour {
 			bossAnimation(true);
 		}
 		
-		yield return new WaitForSeconds((float) 0.5);
+		yield return new WaitForSeconds(0.5f);
 		// Clicks open only after the half-second question animation.
 		tTarget_game.enableClick = true;
 		StartCoroutine_Auto(changeChosen(ccN[0], ccN[1], ccN[2]));
@@ -1366,7 +1366,7 @@ public class gameScript: MonoBehaviour {
 		if (bossBool == 9) {
 			// Brings the endless-mode boss for this table on screen; nextQuestion parked the
 			// previous one.
-			GameObject.Find(("boss" + (q1))).transform.localPosition = new Vector3((float) 0, (float) 0, (float) 0);
+			GameObject.Find(("boss" + (q1))).transform.localPosition = new Vector3(0, 0, 0);
 			GameObject.Find("bossPosition").GetComponent<Animation>().Play("boss_mugen_in");
 		}
 		
@@ -1385,7 +1385,7 @@ public class gameScript: MonoBehaviour {
 		((SpriteRenderer) cn1.GetComponent(typeof(SpriteRenderer))).sprite = choSprite[c1];
 		((SpriteRenderer) cn2.GetComponent(typeof(SpriteRenderer))).sprite = choSprite[c2];
 		((SpriteRenderer) cn3.GetComponent(typeof(SpriteRenderer))).sprite = choSprite[c3];
-		yield return new WaitForSeconds((float) 0.2);
+		yield return new WaitForSeconds(0.2f);
 		cn1.GetComponent<Animation>().Play("float_small");
 		cn2.GetComponent<Animation>().Play("float_small");
 		cn3.GetComponent<Animation>().Play("float_small");

@@ -13,6 +13,6 @@ public class particleLayer : MonoBehaviour {
 	/// </summary>
 	public virtual void pLayer(int layerNum){
 		// パーティクルの最前面
-		((ParticleSystem)((ParticleSystem)GetComponent(typeof(ParticleSystem)))).GetComponent<Renderer>().sortingOrder = layerNum;
+		((ParticleSystem)GetComponent(typeof(ParticleSystem))).GetComponent<Renderer>().sortingOrder = layerNum;
 	}
 }

@@ -24,7 +24,7 @@ public class tTarget_select : MonoBehaviour
 		checkV1purchase();
 		boyAnimation = GameObject.Find("sAniBoy");
 		girlAnimation = GameObject.Find("sAniGirl");
-		audioSE = (gameSE)((GameObject)GameObject.Find("SoundClip")).GetComponent(typeof(gameSE));
+		audioSE = (gameSE)GameObject.Find("SoundClip").GetComponent(typeof(gameSE));
 	}
 
 	public virtual IEnumerator tapObject( string objName )

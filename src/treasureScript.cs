@@ -40,9 +40,9 @@ public class treasureScript : MonoBehaviour
 
 		selectKiroku = PlayerPrefs.GetInt("selectKiroku");
 
-		audioScript = (gameSE)((GameObject)GameObject.Find("SoundClip")).GetComponent(typeof(gameSE));
+		audioScript = (gameSE)GameObject.Find("SoundClip").GetComponent(typeof(gameSE));
 
-		((GameObject)GameObject.Find("ParticleTwinkle")).GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 10;
+		GameObject.Find("ParticleTwinkle").GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 10;
 
 		checkGenteiRare();
 
@@ -84,7 +84,7 @@ public class treasureScript : MonoBehaviour
 
 			genteiRare = true;
 
-			((SpriteRenderer)((GameObject)GameObject.Find("chest_closed")).GetComponent(typeof(SpriteRenderer))).sprite = treasureRareSprite;
+			((SpriteRenderer)GameObject.Find("chest_closed").GetComponent(typeof(SpriteRenderer))).sprite = treasureRareSprite;
 
 		}
 
@@ -123,7 +123,7 @@ public class treasureScript : MonoBehaviour
 
 		// Any positive bossCard overrides the random pick. A missing key reads as 0, which falls
 		// back to pickCard.
-		if (bossCard > 0) cardNo = bossCard; else cardNo = ((card)((GameObject)GameObject.Find("cardScript")).GetComponent(typeof(card))).pickCard();
+		if (bossCard > 0) cardNo = bossCard; else cardNo = ((card)GameObject.Find("cardScript").GetComponent(typeof(card))).pickCard();
 
 		// Above 500 is super rare and 301 to 500 is rare. A boss card above 600 is therefore
 		// always super rare.
@@ -139,15 +139,15 @@ public class treasureScript : MonoBehaviour
 
 			// Super rare builds up with two bumps, about 2.5 seconds before the reveal against 0.6
 			// seconds for the others.
-			yield return (WaitForSeconds)new WaitForSeconds(0.5f);
+			yield return new WaitForSeconds(0.5f);
 
 			audioScript.playSE("treasure_bump");
 
-			yield return (WaitForSeconds)new WaitForSeconds(((float)1));
+			yield return new WaitForSeconds(1);
 
 			audioScript.playSE("treasure_bump");
 
-			yield return (WaitForSeconds)new WaitForSeconds(((float)1));
+			yield return new WaitForSeconds(1);
 
 			audioScript.playSE("treasure_super");
 
@@ -155,23 +155,23 @@ public class treasureScript : MonoBehaviour
 
 			Vector3 kirakiraPosition;
 
-			kirakiraPosition = ((GameObject)GameObject.Find("KIRAKIRA")).transform.localPosition;
+			kirakiraPosition = GameObject.Find("KIRAKIRA").transform.localPosition;
 
 			kirakiraPosition.x = ((float)kirakiraX);
 
-			((GameObject)GameObject.Find("KIRAKIRA")).transform.localPosition = kirakiraPosition;
+			GameObject.Find("KIRAKIRA").transform.localPosition = kirakiraPosition;
 
-			((GameObject)GameObject.Find("KIRAKIRA")).GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 10;
+			GameObject.Find("KIRAKIRA").GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 10;
 
 			int cardBG2X = 0;
 
 			Vector3 cardBG2Position;
 
-			cardBG2Position = ((GameObject)GameObject.Find("cardBG2")).transform.localPosition;
+			cardBG2Position = GameObject.Find("cardBG2").transform.localPosition;
 
 			cardBG2Position.x = ((float)cardBG2X);
 
-			((GameObject)GameObject.Find("cardBG2")).transform.localPosition = cardBG2Position;
+			GameObject.Find("cardBG2").transform.localPosition = cardBG2Position;
 
 		}
 
@@ -181,7 +181,7 @@ public class treasureScript : MonoBehaviour
 
 			GameObject.Find("chestAnimation").GetComponent<Animation>().Play("chest_openN");
 
-			yield return (WaitForSeconds)new WaitForSeconds(0.6f);
+			yield return new WaitForSeconds(0.6f);
 
 			if (Rare)
 
@@ -191,11 +191,11 @@ public class treasureScript : MonoBehaviour
 
 				Vector3 cardBG1Position;
 
-				cardBG1Position = ((GameObject)GameObject.Find("cardBG1")).transform.localPosition;
+				cardBG1Position = GameObject.Find("cardBG1").transform.localPosition;
 
 				cardBG1Position.x = ((float)cardBG1X);
 
-				((GameObject)GameObject.Find("cardBG1")).transform.localPosition = cardBG1Position;
+				GameObject.Find("cardBG1").transform.localPosition = cardBG1Position;
 
 			}
 
@@ -203,7 +203,7 @@ public class treasureScript : MonoBehaviour
 
 		}
 
-		if (genteiRare) ((SpriteRenderer)((GameObject)GameObject.Find("chest_closed")).GetComponent(typeof(SpriteRenderer))).sprite = treasureRareOpenSprite; else ((SpriteRenderer)((GameObject)GameObject.Find("chest_closed")).GetComponent(typeof(SpriteRenderer))).sprite = treasureSprite;
+		if (genteiRare) ((SpriteRenderer)GameObject.Find("chest_closed").GetComponent(typeof(SpriteRenderer))).sprite = treasureRareOpenSprite; else ((SpriteRenderer)GameObject.Find("chest_closed").GetComponent(typeof(SpriteRenderer))).sprite = treasureSprite;
 
 		placeCard(superRare);
 
@@ -213,15 +213,15 @@ public class treasureScript : MonoBehaviour
 
 		shadowX = 0;
 
-		shadowPosition = ((GameObject)GameObject.Find("coverShadow")).transform.position;
+		shadowPosition = GameObject.Find("coverShadow").transform.position;
 
 		shadowPosition.x = ((float)shadowX);
 
-		((GameObject)GameObject.Find("coverShadow")).transform.position = shadowPosition;
+		GameObject.Find("coverShadow").transform.position = shadowPosition;
 
 		// saveCard returning true marks a newly owned card. Only then is the new mark shown and
 		// the slot's counter raised.
-		bool newCardSave = ((card)((GameObject)GameObject.Find("cardScript")).GetComponent(typeof(card))).saveCard(selectKiroku, cardNo);
+		bool newCardSave = ((card)GameObject.Find("cardScript").GetComponent(typeof(card))).saveCard(selectKiroku, cardNo);
 
 		if (newCardSave)
 
@@ -233,11 +233,11 @@ public class treasureScript : MonoBehaviour
 
 			Vector3 newMarkPosition;
 
-			newMarkPosition = ((GameObject)GameObject.Find("cNew")).transform.localPosition;
+			newMarkPosition = GameObject.Find("cNew").transform.localPosition;
 
 			newMarkPosition.x = newMarkX;
 
-			((GameObject)GameObject.Find("cNew")).transform.localPosition = newMarkPosition;
+			GameObject.Find("cNew").transform.localPosition = newMarkPosition;
 
 			// The counter is kept per save slot, e.g. slot 3 uses "3_ownNewCard", and a missing
 			// key starts from 0.
@@ -253,13 +253,13 @@ public class treasureScript : MonoBehaviour
 
 		{
 
-			yield return (WaitForSeconds)new WaitForSeconds(0.15f);
+			yield return new WaitForSeconds(0.15f);
 
 			audioScript.playSE("treasure_sEffect");
 
 		}
 
-		yield return (WaitForSeconds)new WaitForSeconds(0.4f);
+		yield return new WaitForSeconds(0.4f);
 
 		returnBut();
 
@@ -274,12 +274,12 @@ public class treasureScript : MonoBehaviour
 		// Loads the prefab by number, e.g. card 305 loads "card/card305".
 		GameObject cardAnimation = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("card/card" + cardNo));
 
-		cardAnimation.transform.parent = ((GameObject)GameObject.Find("CardAnimation")).transform;
+		cardAnimation.transform.parent = GameObject.Find("CardAnimation").transform;
 
 		// Reset after parenting so the card sits at the CardAnimation origin at unit scale.
-		cardAnimation.transform.localPosition = new Vector3(((float)0), ((float)0), ((float)0));
+		cardAnimation.transform.localPosition = new Vector3(0, 0, 0);
 
-		cardAnimation.transform.localScale = new Vector3(((float)1), ((float)1), ((float)1));
+		cardAnimation.transform.localScale = new Vector3(1, 1, 1);
 
 		// Only direct children are visited, and each is expected to have a SpriteRenderer.
 		foreach (Transform t in cardAnimation.transform)
@@ -302,15 +302,15 @@ public class treasureScript : MonoBehaviour
 
 		rootX = 0;
 
-		rootPosition = ((GameObject)GameObject.Find("CardRoot")).transform.position;
+		rootPosition = GameObject.Find("CardRoot").transform.position;
 
 		rootPosition.x = ((float)rootX);
 
-		((GameObject)GameObject.Find("CardRoot")).transform.position = rootPosition;
+		GameObject.Find("CardRoot").transform.position = rootPosition;
 
-		if (superRare) ((GameObject)GameObject.Find("CardAnimation")).GetComponent<Animation>().Play("card_getS"); else ((GameObject)GameObject.Find("CardAnimation")).GetComponent<Animation>().Play("card_getN");
+		if (superRare) GameObject.Find("CardAnimation").GetComponent<Animation>().Play("card_getS"); else GameObject.Find("CardAnimation").GetComponent<Animation>().Play("card_getN");
 
-		((GameObject)GameObject.Find("ParticleTwinkle")).GetComponent<ParticleSystem>().Play();
+		GameObject.Find("ParticleTwinkle").GetComponent<ParticleSystem>().Play();
 
 	}
 
@@ -318,7 +318,7 @@ public class treasureScript : MonoBehaviour
 
 	{
 
-		((GameObject)GameObject.Find("but_quit_ani")).GetComponent<Animation>().Play("but_footer_in");
+		GameObject.Find("but_quit_ani").GetComponent<Animation>().Play("but_footer_in");
 
 	}
 
@@ -335,7 +335,7 @@ public class treasureScript : MonoBehaviour
 	{
 
 		// True while the return button's animation is still running.
-		return ((GameObject)GameObject.Find("but_quit_ani")).GetComponent<Animation>().isPlaying;
+		return GameObject.Find("but_quit_ani").GetComponent<Animation>().isPlaying;
 
 	}
 
