@@ -33,16 +33,12 @@ public class ConnectButton : MonoBehaviour
             this.downBool = true;
             // Places the 3secRule marker at the button's x and 1.1 units above it while the button
             // is held.
-            float x = this.transform.position.x;
-            Vector3 vector = this.tsR.transform.position;
-            float num = x;
-            vector.x = num;
-            Vector3 vector2 = this.tsR.transform.position = vector;
-            float y = this.transform.position.y + 1.1f;
-            Vector3 vector3 = this.tsR.transform.position;
-            float num2 = y;
-            vector3.y = num2;
-            Vector3 vector4 = this.tsR.transform.position = vector3;
+            Vector3 markerPos = this.tsR.transform.position;
+            markerPos.x = this.transform.position.x;
+            this.tsR.transform.position = markerPos;
+            markerPos = this.tsR.transform.position;
+            markerPos.y = this.transform.position.y + 1.1f;
+            this.tsR.transform.position = markerPos;
             this.GetComponent<Animation>().Play("click");
             this.startTime = Time.time;
         }
@@ -52,11 +48,9 @@ public class ConnectButton : MonoBehaviour
     {
         this.downBool = false;
         // Moves the marker back to local x 100 when the press ends early.
-        int num = 100;
-        Vector3 vector = this.tsR.transform.localPosition;
-        float num2 = (float) num;
-        vector.x = num2;
-        Vector3 vector2 = this.tsR.transform.localPosition = vector;
+        Vector3 markerPos = this.tsR.transform.localPosition;
+        markerPos.x = 100;
+        this.tsR.transform.localPosition = markerPos;
     }
 
     public virtual void Start()
@@ -83,13 +77,10 @@ public class ConnectButton : MonoBehaviour
         // Must be cleared first so Update stops calling connectAction on later frames while the
         // button is still held.
         this.downBool = false;
-        int num = 100;
-        Vector3 vector = this.tsR.transform.localPosition;
-        float num2 = (float) num;
-        vector.x = num2;
-        Vector3 vector2 = this.tsR.transform.localPosition = vector;
-        bool flag = this.checkConnection();
-        if (!flag)
+        Vector3 markerPos = this.tsR.transform.localPosition;
+        markerPos.x = 100;
+        this.tsR.transform.localPosition = markerPos;
+        if (!this.checkConnection())
         {
             this.StartCoroutine(this.errorConnection());
             return;
@@ -158,7 +149,7 @@ public class ConnectButton : MonoBehaviour
 
     public virtual bool checkConnection()
     {
-        bool flag = new bool();
+        bool flag;
         // Any reachability other than NotReachable, whether carrier data or local network, counts
         // as connected.
         if (Application.internetReachability != NetworkReachability.NotReachable)
@@ -179,11 +170,9 @@ public class ConnectButton : MonoBehaviour
     /// </summary>
     public virtual IEnumerator errorConnection()
     {
-        int num = 0;
-        Vector3 vector = GameObject.Find("PObject").transform.localPosition;
-        float num2 = (float) num;
-        vector.x = num2;
-        Vector3 vector2 = GameObject.Find("PObject").transform.localPosition = vector;
+        Vector3 pObjectPos = GameObject.Find("PObject").transform.localPosition;
+        pObjectPos.x = 0;
+        GameObject.Find("PObject").transform.localPosition = pObjectPos;
         yield return new WaitForSeconds(1.6f);
         Application.LoadLevel("map");
     }

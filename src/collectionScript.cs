@@ -171,17 +171,14 @@ public class collectionScript : MonoBehaviour
 		// Horizontal placement is in world space, measured from the camera, so the enlarged card
 		// stays in view wherever the grid has scrolled. The y and z values below are local to
 		// CardRoot.
-		float cX = GameObject.Find("Main Camera").transform.position.x - 2.2f;
 		Vector3 pos = selectCard.transform.position;
-		pos.x = cX;
+		pos.x = GameObject.Find("Main Camera").transform.position.x - 2.2f;
 		selectCard.transform.position = pos;
-		float cY = -5;
 		Vector3 posL = selectCard.transform.localPosition;
-		posL.y = cY;
+		posL.y = -5;
 		selectCard.transform.localPosition = posL;
-		float cZ = -2.5f;
 		Vector3 posE = selectCard.transform.localPosition;
-		posE.z = cZ;
+		posE.z = -2.5f;
 		selectCard.transform.localPosition = posE;
 		selectCard.transform.localScale = new Vector3(1.6f, 1.6f, 1);
 		// Only cards numbered above 500 get the sparkle effect, moved into view here. cardReturn
@@ -190,15 +187,13 @@ public class collectionScript : MonoBehaviour
 		{
 			GameObject kira = GameObject.Find("KIRAKIRA");
 			((ParticleSystem)kira.GetComponent(typeof(ParticleSystem))).GetComponent<Renderer>().sortingOrder = 100;
-			float kX = -2.24f;
 			Vector3 kL = kira.transform.localPosition;
-			kL.x = kX;
+			kL.x = -2.24f;
 			kira.transform.localPosition = kL;
 		}
 		audioScript.playSE("coll_drop");
-		float sX = -3;
 		Vector3 shadowL = GameObject.Find("coverShadow").transform.localPosition;
-		shadowL.x = sX;
+		shadowL.x = -3;
 		GameObject.Find("coverShadow").transform.localPosition = shadowL;
 		cardJump(cardNum, false);
 		yield return new WaitForSeconds(0.1f);
@@ -219,9 +214,8 @@ public class collectionScript : MonoBehaviour
 		GameObject.Find("but_ok").GetComponent<Animation>().Play("click");
 		yield return new WaitForSeconds(0.3f);
 		// Setting x to 100 moves the shadow off-screen.
-		float sX = 100;
 		Vector3 shadowL = GameObject.Find("coverShadow").transform.localPosition;
-		shadowL.x = sX;
+		shadowL.x = 100;
 		GameObject.Find("coverShadow").transform.localPosition = shadowL;
 		audioScript.playSE("coll_jump");
 		cardJump(selectCardNum, true);
@@ -229,24 +223,20 @@ public class collectionScript : MonoBehaviour
 		expObj.GetComponent<Animation>()["collection_exp"].time = expObj.GetComponent<Animation>()["collection_exp"].length;
 		expObj.GetComponent<Animation>()["collection_exp"].speed = -1;
 		expObj.GetComponent<Animation>().Play("collection_exp");
-		float kX = 100;
 		Vector3 kL = GameObject.Find("KIRAKIRA").transform.localPosition;
-		kL.x = kX;
+		kL.x = 100;
 		GameObject.Find("KIRAKIRA").transform.localPosition = kL;
 		yield return new WaitForSeconds(0.6f);
 		UnityEngine.Object.Destroy(GameObject.Find("expCard"));
         GameObject selectCard = GameObject.Find("card" + selectCardNum);
-		float cX = selectCardX;
 		Vector3 pos = selectCard.transform.localPosition;
-		pos.x = cX;
+		pos.x = selectCardX;
 		selectCard.transform.localPosition = pos;
-		float cY = selectCardY;
 		Vector3 posL = selectCard.transform.localPosition;
-		posL.y = cY;
+		posL.y = selectCardY;
 		selectCard.transform.localPosition = posL;
-		float cZ = 0;
 		Vector3 posE = selectCard.transform.localPosition;
-		posE.z = cZ;
+		posE.z = 0;
 		selectCard.transform.localPosition = posE;
 		selectCard.transform.localScale = new Vector3(1, 1, 1);
 		cardJump(selectCardNum, false);

@@ -1049,28 +1049,24 @@ public class gameScript: MonoBehaviour {
 		GameObject pDoorSmoke = GameObject.Find("ParticleDoorSmoke");
 		int mode = bossBool;
 		if (mode == 0) {
-			int doorX = 0;
 			Vector3 doorPos = cDoor.transform.localPosition;
-			doorPos.x = doorX;
+			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
 			yield return new WaitForSeconds(0.1f);
-			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
-			smokePos.x = smokeX;
+			smokePos.x = cDoor.transform.position.x;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
 			yield return new WaitForSeconds(0.4f);
 		} else if (mode == 3) {
-			int doorX = 0;
 			Vector3 doorPos = cDoor.transform.localPosition;
-			doorPos.x = doorX;
+			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
 			yield return new WaitForSeconds(0.1f);
-			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
-			smokePos.x = smokeX;
+			smokePos.x = cDoor.transform.position.x;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
 			yield return new WaitForSeconds(0.4f);
@@ -1094,31 +1090,26 @@ public class gameScript: MonoBehaviour {
 			}
 			
 			yield return new WaitForSeconds(0.5f);
-			int m1X = 0;
 			Vector3 m1Pos = m1.transform.localPosition;
-			m1Pos.x = m1X;
+			m1Pos.x = 0;
 			m1.transform.localPosition = m1Pos;
-			int m2X = 0;
 			Vector3 m2Pos = m2.transform.localPosition;
-			m2Pos.x = m2X;
+			m2Pos.x = 0;
 			m2.transform.localPosition = m2Pos;
-			int m3X = 0;
 			Vector3 m3Pos = m3.transform.localPosition;
-			m3Pos.x = m3X;
+			m3Pos.x = 0;
 			m3.transform.localPosition = m3Pos;
 			(m1.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
 			(m2.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
 			(m3.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
 		} else if (mode == 9) {
-			int doorX = 0;
 			Vector3 doorPos = cDoor.transform.localPosition;
-			doorPos.x = doorX;
+			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
 			cDoor.GetComponent<Animation>().Play("door_close");
 			yield return new WaitForSeconds(0.1f);
-			float smokeX = cDoor.transform.position.x;
 			Vector3 smokePos = pDoorSmoke.transform.position;
-			smokePos.x = smokeX;
+			smokePos.x = cDoor.transform.position.x;
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
 			yield return new WaitForSeconds(0.4f);
@@ -1126,9 +1117,8 @@ public class gameScript: MonoBehaviour {
 		
 		// Hidden character parked off-screen after every correct answer, whether or not it was
 		// shown.
-		int hiddenX = 100;
 		Vector3 charaPos = GameObject.Find("rChara2").transform.localPosition;
-		charaPos.x = hiddenX;
+		charaPos.x = 100;
 		GameObject.Find("rChara2").transform.localPosition = charaPos;
 	}
 	

@@ -105,9 +105,8 @@ public class mapScript : MonoBehaviour {
 		int atamaNew	= PlayerPrefs.GetInt(selectKiroku.ToString()+"_ownNewCard");
 		// Any positive count of new cards moves the NEW icon into view; 0 leaves it where it is.
 		if(atamaNew	> 0) {
-			float newC = -0.51f;
 			Vector3 objCT = GameObject.Find("cNew").transform.localPosition;
-			objCT.x = newC;
+			objCT.x = -0.51f;
 			GameObject.Find("cNew").transform.localPosition = objCT;
 		}
 	}
@@ -130,9 +129,8 @@ public class mapScript : MonoBehaviour {
 
 		// NEWアイコンをだす
 		if(flgG) {
-			float genC = -0.19f;
 			Vector3 objCT = GameObject.Find("genteiCard").transform.localPosition;
-			objCT.x = genC;
+			objCT.x = -0.19f;
 			GameObject.Find("genteiCard").transform.localPosition = objCT;
 		}
 	}
@@ -145,9 +143,8 @@ public class mapScript : MonoBehaviour {
 		if(dBtrue){
 			PlayerPrefs.SetInt("bossCard",0);		// ボスカードないよ
 			// ブラインを消す
-			int mv = 0;
 			Vector3 blind = GameObject.Find("DailyBonusScreen").transform.localPosition;
-			blind.x = mv;
+			blind.x = 0;
 			GameObject.Find("DailyBonusScreen").transform.localPosition = blind;
 			// Waits for the blind to show before the smoke burst starts.
 			yield return new WaitForSeconds(0.6f);
@@ -162,9 +159,8 @@ public class mapScript : MonoBehaviour {
 			yield return new WaitForSeconds(0.05f);
 
 			// デイリーボーナス宝箱出してバウンド&ポインド移動
-			int db = 0;
 			Vector3 chest = GameObject.Find("DBanimation").transform.localPosition;
-			chest.x = db;
+			chest.x = 0;
 			GameObject.Find("DBanimation").transform.localPosition = chest;
 			GameObject.Find("DBanimation").GetComponent<Animation>().Play("dbanimation");
 			GameObject.Find("KIRAKIRA").GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 110;
@@ -215,9 +211,8 @@ public class mapScript : MonoBehaviour {
 		if(chestOpen > 71){
 			mugenIcon = true;
 			Destroy(GameObject.Find("fuin"));				// ステージ有限ラベルを削除
-			int mv = 1;
 			Vector3 mugenC = GameObject.Find("mugen_chest").transform.localPosition;
-			mugenC.x = mv;
+			mugenC.x = 1;
 			GameObject.Find("mugen_chest").transform.localPosition = mugenC;
 			GameObject.Find("icon_mugen_s").GetComponent<SpriteRenderer>().sprite = bossSprite[10];			// 名前を直接設定したいので
 		}
@@ -289,9 +284,8 @@ public class mapScript : MonoBehaviour {
 	// ** 段の設定(段ナンバー)
 	virtual public void setDan(int selectDan){
 		// 段数を設定
-		int dan = 0;
 		Vector3 dPos = GameObject.Find("DanStage").transform.position;
-		dPos.x = dan;
+		dPos.x = 0;
 		GameObject.Find("DanStage").transform.position = dPos;
 		GameObject.Find("danT").GetComponent<SpriteRenderer>().sprite = numSprite[selectDan];
 
@@ -307,15 +301,13 @@ public class mapScript : MonoBehaviour {
 			// ** セレクトボタンの段を移動
 			if(stageArray[_s] > 0){
 				// 見えるようにする：ポインドで隠すんだけど
-				int sT = -1000;
 				Vector3 selectT = GameObject.Find("m"+i+"_s").transform.localPosition;
-				selectT.x = sT;
+				selectT.x = -1000;
 				GameObject.Find("m"+i+"_s").transform.localPosition = selectT;
 			}else{
 				// 見えなく
-				int sT = 0;
 				Vector3 selectT = GameObject.Find("m"+i+"_s").transform.localPosition;
-				selectT.x = sT;
+				selectT.x = 0;
 				GameObject.Find("m"+i+"_s").transform.localPosition = selectT;
 			}
 			
@@ -341,32 +333,27 @@ public class mapScript : MonoBehaviour {
 			// A face on any of the four stages shows the boss and moves its face away; the last
 			// stage in the loop decides the final positions.
 			if(face > 0){
-				int boss = 0;
 				Vector3 bossP = GameObject.Find("map_boss_"+selectDan).transform.localPosition;
-				bossP.x = boss;
+				bossP.x = 0;
 				GameObject.Find("map_boss_"+selectDan).transform.localPosition = bossP;
 				// 顔を移動
-				int bossF = -100;
 				Vector3 bossFace = GameObject.Find("map_boss_s_"+selectDan).transform.localPosition;
-				bossFace.x = bossF;
+				bossFace.x = -100;
 				GameObject.Find("map_boss_s_"+selectDan).transform.localPosition = bossFace;
 			}else{
-				int bossF = 0;
 				Vector3 bossFace = GameObject.Find("map_boss_s_"+selectDan).transform.localPosition;
-				bossFace.x = bossF;
+				bossFace.x = 0;
 				GameObject.Find("map_boss_s_"+selectDan).transform.localPosition = bossFace;
-				int boss = -100;
 				Vector3 bossP = GameObject.Find("map_boss_"+selectDan).transform.localPosition;
-				bossP.x = boss;
+				bossP.x = -100;
 				GameObject.Find("map_boss_"+selectDan).transform.localPosition = bossP;
 			}
 
 		}
 		// 1段はポインド
-		int bt = -1000;
 		// Button 1 is always moved to x = -1000 after the loop, whatever its stage progress.
 		Vector3 b1 = GameObject.Find("m1_s").transform.localPosition;
-		b1.x = bt;
+		b1.x = -1000;
 		GameObject.Find("m1_s").transform.localPosition = b1;
 		
 		// レベルオブジェクトを表示する
@@ -415,14 +402,12 @@ public class mapScript : MonoBehaviour {
 	// ** 段の再設定(段ナンバー)
 	virtual public void resetDan(int selectDan){
 		// 顔をリセット
-		int bossF = -100;
 		Vector3 bossFace = GameObject.Find("map_boss_s_"+selectDan).transform.localPosition;
-		bossFace.x = bossF;
+		bossFace.x = -100;
 		GameObject.Find("map_boss_s_"+selectDan).transform.localPosition = bossFace;
 		// ボスをリセット
-		int boss = -100;
 		Vector3 bossP = GameObject.Find("map_boss_"+selectDan).transform.localPosition;
-		bossP.x = boss;
+		bossP.x = -100;
 		GameObject.Find("map_boss_"+selectDan).transform.localPosition = bossP;
 	}
 

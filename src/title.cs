@@ -90,8 +90,7 @@ public class title : MonoBehaviour
 	/// </summary>
 	public virtual void kirokuDisplay (int kNum, int dataNum)
 	{
-		int switchNum=dataNum;
-		switch (switchNum) {
+		switch (dataNum) {
 			case 0:
 				UnityEngine.Object.Destroy(GameObject.Find("Title_kiroku_full_"+kNum.ToString()));
 				UnityEngine.Object.Destroy(GameObject.Find("icon_kazumaru_"+kNum.ToString()));
@@ -174,22 +173,19 @@ public class title : MonoBehaviour
 		Debug.Log(f1+","+f2+","+f3);
 		
 		if (f1) {
-			int tmpZ=0;
 			Vector3 alertPos1=GameObject.Find("DB_alert1").transform.localPosition;
 			// An alert with a bonus is moved to z = 0.
-			alertPos1.z=tmpZ;
+			alertPos1.z=0;
 			GameObject.Find("DB_alert1").transform.localPosition=alertPos1;
 		}
 		if (f2) {
-			int tmpZ2=0;
 			Vector3 alertPos2=GameObject.Find("DB_alert2").transform.localPosition;
-			alertPos2.z=tmpZ2;
+			alertPos2.z=0;
 			GameObject.Find("DB_alert2").transform.localPosition=alertPos2;
 		}
 		if (f3) {
-			int tmpZ3=0;
 			Vector3 alertPos3=GameObject.Find("DB_alert3").transform.localPosition;
-			alertPos3.z=tmpZ3;
+			alertPos3.z=0;
 			GameObject.Find("DB_alert3").transform.localPosition=alertPos3;
 		}
 	}

@@ -49,11 +49,9 @@ public class touch : MonoBehaviour
 		
 		GameObject targetObj = null;
 		RaycastHit hit = new RaycastHit();
-		Ray ray = new Ray();
-
 		// Uses lastTouch, the touch last stored by Update, so the ray follows that touch's position;
 		// without multi-touch, the mouse position.
-		ray = Camera.main.ScreenPointToRay(supportsMultiTouch ? (Vector3)lastTouch.position : Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay(supportsMultiTouch ? (Vector3)lastTouch.position : Input.mousePosition);
 		
 		if(Physics.Raycast(ray,out hit)){
 		    targetObj = hit.transform.gameObject;
@@ -171,9 +169,8 @@ public class touch : MonoBehaviour
 					
 					// Moving the black plane to x 1000 takes it out of view; x 0 puts it over the
 					// screen while paused.
-					int count = 1000;
 					Vector3 posAC = GameObject.Find("PausePlaneBlack").transform.localPosition;
-					posAC.x = count;
+					posAC.x = 1000;
 					GameObject.Find("PausePlaneBlack").transform.localPosition = posAC;
 					
 					
@@ -183,9 +180,8 @@ public class touch : MonoBehaviour
 					
 					tTarget_game.enableClick = false;
 					
-					int count = 0;
 					Vector3 posAC = GameObject.Find("PausePlaneBlack").transform.localPosition;
-					posAC.x = count;
+					posAC.x = 0;
 					GameObject.Find("PausePlaneBlack").transform.localPosition = posAC;
 					
 					Time.timeScale = 0;

@@ -53,8 +53,6 @@ public class touchScroll : MonoBehaviour
 	public void Update()
 	{
 		
-		bool flg = true;
-		
 		if (Input.GetMouseButtonDown(0)){
 			
 			tapC = true;			
@@ -76,7 +74,7 @@ public class touchScroll : MonoBehaviour
 		}
 		
 		
-		if(ClickFlag == flg){
+		if(ClickFlag){
 			
 			// Moving over 10 pixels from the last sampled x cancels the tap for this press.
 			if(!(Mathf.Abs(Input.mousePosition.x - clickPosX) <=10))
@@ -109,11 +107,8 @@ public class touchScroll : MonoBehaviour
 		    		// carries.
 		    		smoothMove *= Time.deltaTime*smoothVar;
 		    		
-		    		Vector3 startP = new Vector3();
-		    		Vector3 endP = new Vector3();
-		    					
-		    		startP = new Vector3(mainCam.transform.position.x, mainCamY, mainCamZ);
-		    		endP = new Vector3(mainCam.transform.position.x - smoothMove, mainCamY, mainCamZ);
+		    		Vector3 startP = new Vector3(mainCam.transform.position.x, mainCamY, mainCamZ);
+		    		Vector3 endP = new Vector3(mainCam.transform.position.x - smoothMove, mainCamY, mainCamZ);
 		    			    			
 		    		StartCoroutine(SmoothMove(startP, endP, 0.3f));
 				}
@@ -161,16 +156,14 @@ public class touchScroll : MonoBehaviour
 			
 			if(mainCam.transform.position.x < mainCamXmin){
 				
-				float count = mainCamXmin;
 				Vector3 moveC = mainCam.transform.position;
-				moveC.x = count;
+				moveC.x = mainCamXmin;
 				mainCam.transform.position = moveC;
 				
 			}else if(mainCam.transform.position.x > mainCamXmax){
 				
-				float count = mainCamXmax;
 				Vector3 moveC = mainCam.transform.position;
-				moveC.x = count;
+				moveC.x = mainCamXmax;
 				mainCam.transform.position = moveC;
 				
 			}
@@ -184,9 +177,7 @@ public class touchScroll : MonoBehaviour
 		
 		GameObject targetObj = null;
 		RaycastHit hit = new RaycastHit();
-		Ray ray = new Ray();
-		
-	    ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		
 		if(Physics.Raycast(ray,out hit)){
 		    targetObj = hit.transform.gameObject;

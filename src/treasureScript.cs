@@ -111,11 +111,9 @@ public class treasureScript : MonoBehaviour
 		// Set before the first yield so Update stops bouncing during the opening.
 		tOpened = true;
 
-		bool superRare = default;
+		bool superRare = false;
 
 		bool Rare = false;
-
-		superRare = false;
 
 		int bossCard = PlayerPrefs.GetInt("bossCard");
 
@@ -151,25 +149,17 @@ public class treasureScript : MonoBehaviour
 
 			audioScript.playSE("treasure_super");
 
-			int kirakiraX = 0;
+			Vector3 kirakiraPosition = GameObject.Find("KIRAKIRA").transform.localPosition;
 
-			Vector3 kirakiraPosition;
-
-			kirakiraPosition = GameObject.Find("KIRAKIRA").transform.localPosition;
-
-			kirakiraPosition.x = ((float)kirakiraX);
+			kirakiraPosition.x = 0;
 
 			GameObject.Find("KIRAKIRA").transform.localPosition = kirakiraPosition;
 
 			GameObject.Find("KIRAKIRA").GetComponent<ParticleSystem>().GetComponent<Renderer>().sortingOrder = 10;
 
-			int cardBG2X = 0;
+			Vector3 cardBG2Position = GameObject.Find("cardBG2").transform.localPosition;
 
-			Vector3 cardBG2Position;
-
-			cardBG2Position = GameObject.Find("cardBG2").transform.localPosition;
-
-			cardBG2Position.x = ((float)cardBG2X);
+			cardBG2Position.x = 0;
 
 			GameObject.Find("cardBG2").transform.localPosition = cardBG2Position;
 
@@ -187,13 +177,9 @@ public class treasureScript : MonoBehaviour
 
 			{
 
-				int cardBG1X = 0;
+				Vector3 cardBG1Position = GameObject.Find("cardBG1").transform.localPosition;
 
-				Vector3 cardBG1Position;
-
-				cardBG1Position = GameObject.Find("cardBG1").transform.localPosition;
-
-				cardBG1Position.x = ((float)cardBG1X);
+				cardBG1Position.x = 0;
 
 				GameObject.Find("cardBG1").transform.localPosition = cardBG1Position;
 
@@ -207,15 +193,9 @@ public class treasureScript : MonoBehaviour
 
 		placeCard(superRare);
 
-		int shadowX;
+		Vector3 shadowPosition = GameObject.Find("coverShadow").transform.position;
 
-		Vector3 shadowPosition;
-
-		shadowX = 0;
-
-		shadowPosition = GameObject.Find("coverShadow").transform.position;
-
-		shadowPosition.x = ((float)shadowX);
+		shadowPosition.x = 0;
 
 		GameObject.Find("coverShadow").transform.position = shadowPosition;
 
@@ -227,15 +207,9 @@ public class treasureScript : MonoBehaviour
 
 		{
 
-			float newMarkX;
+			Vector3 newMarkPosition = GameObject.Find("cNew").transform.localPosition;
 
-			newMarkX = -2.52f;
-
-			Vector3 newMarkPosition;
-
-			newMarkPosition = GameObject.Find("cNew").transform.localPosition;
-
-			newMarkPosition.x = newMarkX;
+			newMarkPosition.x = -2.52f;
 
 			GameObject.Find("cNew").transform.localPosition = newMarkPosition;
 
@@ -296,15 +270,9 @@ public class treasureScript : MonoBehaviour
 
 	{
 
-		int rootX;
+		Vector3 rootPosition = GameObject.Find("CardRoot").transform.position;
 
-		Vector3 rootPosition;
-
-		rootX = 0;
-
-		rootPosition = GameObject.Find("CardRoot").transform.position;
-
-		rootPosition.x = ((float)rootX);
+		rootPosition.x = 0;
 
 		GameObject.Find("CardRoot").transform.position = rootPosition;
 
