@@ -95,8 +95,7 @@ public class gameScript: MonoBehaviour {
 		// Four stages per table. Stage 5 gives 1.25, and Ceil makes it 2; stages 1 to 4 all map to
 		// table 1.
 		float stageRatio = ((float) stageNum / 4f);
-		var bossCard = new int();
-		bossCard = 0;
+		int bossCard = 0;
 		
 		// Stage 99 is endless mode. Its table is drawn at random per question in nextQuestion,
 		// which also reads that table's nigate/tokui counts; 9 here only seeds the first pick.
@@ -395,7 +394,6 @@ public class gameScript: MonoBehaviour {
 			audioSE.playSE("game_treasure");
 			chestObj.GetComponent<Animation>().Play("treasureJump");
 			float chestPos;
-			chestPos = new float();
 			// Mirrors setOrb's two rows: orbs 13 and up sit on a second row starting again at x=2.
 			// With tNum 15 the chest goes to (3*2+2.8)-0.4 = 8.4, just past the last upper orb at
 			// x=6.
@@ -412,7 +410,6 @@ public class gameScript: MonoBehaviour {
 	
 	public virtual bool checkBoss(int sNum) {
 		bool isBoss;
-		isBoss = new bool();
 		switch (sNum) {
 			case 4		:
 			case 8		:
@@ -497,7 +494,7 @@ public class gameScript: MonoBehaviour {
 	}
 	
 	public virtual void mugenBoss() {
-		for (var i = 1; i < 10; (i)++) {
+		for (var i = 1; i < 10; i++) {
 			GameObject wf = null;
 			wf = ((GameObject) Instantiate((Resources.Load(("character/boss" + (i))))));
 			wf.name = ("boss" + (i));
@@ -549,7 +546,7 @@ public class gameScript: MonoBehaviour {
 			missCount = lifeNumber;
 		}
 		
-		for (var i = 1; i < (lifeNumber + 1); (i)++) {
+		for (var i = 1; i < (lifeNumber + 1); i++) {
 			audioSE.playSE("game_zanki");
 			GameObject lifeIcon = null;
 			if (selectGender == 1) {
@@ -571,7 +568,6 @@ public class gameScript: MonoBehaviour {
 	
 	public virtual int zankiFind() {
 		int lives;
-		lives = new int();
 		// In-order practice stages give unlimited lives. Random stages give 3 lives on a first
 		// clear and 1 once status is above 1.
 		if (!training) {
@@ -618,8 +614,7 @@ public class gameScript: MonoBehaviour {
 	
 	public virtual bool saveData() {
 		bool goTreasure;
-		goTreasure = new bool();
-		var status = new int();
+		int status;
 		// Status becomes 2 on a first clear and 3 on a second; the chest scene is shown only on
 		// clears that raise status, and always in endless mode.
 		if (currentData < 2) {
@@ -650,8 +645,7 @@ public class gameScript: MonoBehaviour {
 			// lower progress.
 			if (nextStatus == 0) {
 				PlayerPrefs.SetInt((((selectKiroku.ToString()) + "_Stage") + (nextStage.ToString())), 1);
-				int newStage = nextStage;
-				PlayerPrefs.SetInt("openNewStage", newStage);
+				PlayerPrefs.SetInt("openNewStage", nextStage);
 			}
 		}
 		
@@ -697,7 +691,7 @@ public class gameScript: MonoBehaviour {
 	public virtual void setOrb(int orbNumber) {
 		// Orbs 1 to 12 form the bottom row at x = 2, 4, …, 24; orbs 13 and up form a second row at
 		// y=2 starting over at x=2.
-		for (var i = 1; i < (orbNumber + 1); (i)++) {
+		for (var i = 1; i < (orbNumber + 1); i++) {
 			GameObject cO = ((GameObject) Instantiate((GameObject.Find("orb")), new Vector3((i * 2), 0, 0), Quaternion.identity));
 			cO.name = ("orb" + (i));
 			cO.transform.parent = GameObject.Find("orbGround").transform;
@@ -771,7 +765,7 @@ public class gameScript: MonoBehaviour {
 		
 		// Penalty round: one plate per multiplier, each cloned from the onigiri object for the
 		// current table. placePlate lays out only counts of 1 to 9.
-		for (var i = 1; i < (oneT + 1); (i)++) {
+		for (var i = 1; i < (oneT + 1); i++) {
 			GameObject onigiriPlate = ((GameObject) GameObject.Instantiate(GameObject.Find(("onigiri" + (twoT))), new Vector3(0, 0, 0), Quaternion.identity));
 			onigiriPlate.transform.parent = GameObject.Find("miss_set").transform;
 			onigiriPlate.name = ("onigiriC" + (i));
@@ -785,10 +779,8 @@ public class gameScript: MonoBehaviour {
 	/// or orders outside those return (0, 0).
 	/// </summary>
 	public virtual float[] placePlate(int plateNum, int plateOrder) {
-		float posX;
-		posX = new float();
-		float posY;
-		posY = new float();
+		float posX = 0;
+		float posY = 0;
 		int count = plateNum;
 		if (count == 1) {
 			posX = 0;
@@ -991,7 +983,7 @@ public class gameScript: MonoBehaviour {
 		int originalCount = onigiriCno;
 		int newCount = (onigiriCno + oNum);
 		onigiriCno = newCount;
-		for (var i = originalCount; i < (newCount + 1); (i)++) {
+		for (var i = originalCount; i < (newCount + 1); i++) {
 			int ones = i % 10;
 			// With i=47, ones is 7 and tens is (47-7)/10 = 4.
 			int tens = ((i % 100) - ones) / 10;
@@ -1075,16 +1067,15 @@ public class gameScript: MonoBehaviour {
 			GameObject m2 = GameObject.Find("door_makimono_2");
 			GameObject m3 = GameObject.Find("door_makimono_3");
 			yield return new WaitForSeconds(0.2f);
-			int chosen = chosenNum;
 			// Boss mode clears the two unchosen scrolls, then resets all three to x=0 and replays
 			// the open animation for the next question.
-			if (chosen == 1) {
+			if (chosenNum == 1) {
 				blowupDoor(m2, GameObject.Find("ParticleSmoke2"));
 				blowupDoor(m3, GameObject.Find("ParticleSmoke3"));
-			} else if (chosen == 2) {
+			} else if (chosenNum == 2) {
 				blowupDoor(m1, pDoorSmoke);
 				blowupDoor(m3, GameObject.Find("ParticleSmoke3"));
-			} else if (chosen == 3) {
+			} else if (chosenNum == 3) {
 				blowupDoor(m1, pDoorSmoke);
 				blowupDoor(m2, GameObject.Find("ParticleSmoke2"));
 			}
@@ -1126,14 +1117,13 @@ public class gameScript: MonoBehaviour {
 		GameObject tK = GameObject.Find("rChara2");
 		int pos = UnityEngine.Random.Range(0, 7);
 		((SpriteRenderer) tK.GetComponent(typeof(SpriteRenderer))).sprite = kakureSprite[pos];
-		int door = behindDoor;
-		if (door == 1) {
+		if (behindDoor == 1) {
 			tK.transform.parent = GameObject.Find("p1").transform;
 			tK.transform.localPosition = new Vector3(0, 0, 0);
-		} else if (door == 2) {
+		} else if (behindDoor == 2) {
 			tK.transform.parent = GameObject.Find("p2").transform;
 			tK.transform.localPosition = new Vector3(0, 0, 0);
-		} else if (door == 3) {
+		} else if (behindDoor == 3) {
 			tK.transform.parent = GameObject.Find("p3").transform;
 			tK.transform.localPosition = new Vector3(0, 0, 0);
 		}
@@ -1144,8 +1134,7 @@ public class gameScript: MonoBehaviour {
 	/// </summary>
 	public virtual GameObject doorChosen(int cNum, int bossBool) {
 		GameObject cDoor = null;
-		int door = cNum;
-		if (door == 1) {
+		if (cNum == 1) {
 			int mode = bossBool;
 			if (mode == 0) {
 				cDoor = GameObject.Find("chosen1");
@@ -1156,7 +1145,7 @@ public class gameScript: MonoBehaviour {
 			} else if (mode == 9) {
 				cDoor = GameObject.Find("chosen1");
 			}
-		} else if (door == 2) {
+		} else if (cNum == 2) {
 			int mode = bossBool;
 			if (mode == 0) {
 				cDoor = GameObject.Find("chosen2");
@@ -1167,7 +1156,7 @@ public class gameScript: MonoBehaviour {
 			} else if (mode == 9) {
 				cDoor = GameObject.Find("chosen2");
 			}
-		} else if (door == 3) {
+		} else if (cNum == 3) {
 			int mode = bossBool;
 			if (mode == 0) {
 				cDoor = GameObject.Find("chosen3");
@@ -1214,7 +1203,7 @@ public class gameScript: MonoBehaviour {
 	}
 	
 	public virtual IEnumerator createQuestion(int danN, bool randQ, int qFrom, int qTo) {
-		var multiplier = new int();
+		int multiplier;
 		if (randQ) {
 			// Range's int upper bound is exclusive, hence qTo + 1 to include qTo.
 			multiplier = UnityEngine.Random.Range(qFrom, (qTo + 1));
@@ -1262,9 +1251,9 @@ public class gameScript: MonoBehaviour {
 			kakureP = 1;
 		}
 		
-		var first = new int();
-		var second = new int();
-		var third = new int();
+		int first;
+		int second;
+		int third;
 		if (kakureP == 1) {
 			first = (answerNum - danN);
 			second = answerNum;
@@ -1286,13 +1275,12 @@ public class gameScript: MonoBehaviour {
 			rightChoice = 3;
 		}
 		
-		var choice1 = new int();
-		var choice2 = new int();
-		var choice3 = new int();
+		int choice1 = 0;
+		int choice2 = 0;
+		int choice3 = 0;
 		// Range's upper bound is exclusive for ints, so order is 1 to 6, one per permutation of
 		// the three values.
-		int cnPro = UnityEngine.Random.Range(1, 7);
-		int order = cnPro;
+		int order = UnityEngine.Random.Range(1, 7);
 		if (order == 1) {
 			choice1 = first;
 			choice2 = second;
