@@ -354,14 +354,13 @@ public class gameScript: MonoBehaviour {
 	}
 	
 	public virtual void playBGM(int bossBool) {
-		int mode = bossBool;
-		if (mode == 0) {
+		if (bossBool == 0) {
 			bgmObject = GameObject.Find("bgm_shugyou");
-		} else if (mode == 3) {
+		} else if (bossBool == 3) {
 			bgmObject = GameObject.Find("bgm_jisen");
-		} else if (mode == 6) {
+		} else if (bossBool == 6) {
 			bgmObject = GameObject.Find("bgm_boss");
-		} else if (mode == 9) {
+		} else if (bossBool == 9) {
 			bgmObject = GameObject.Find("bgm_mugen");
 		} else {
 			bgmObject = GameObject.Find("bgm_shugyou");
@@ -434,14 +433,13 @@ public class gameScript: MonoBehaviour {
 	public virtual IEnumerator loadObject() {
 		yield return new WaitForSeconds(0);
 		GameObject bG = null;
-		int mode = bossBool;
-		if (mode == 0) {
+		if (bossBool == 0) {
 			bG = ((GameObject) Instantiate((Resources.Load("set/BG_shugyou"))));
-		} else if (mode == 3) {
+		} else if (bossBool == 3) {
 			bG = ((GameObject) Instantiate((Resources.Load("set/BG_jisen"))));
-		} else if (mode == 6) {
+		} else if (bossBool == 6) {
 			bG = ((GameObject) Instantiate((Resources.Load("set/BG_boss"))));
-		} else if (mode == 9) {
+		} else if (bossBool == 9) {
 			bG = ((GameObject) Instantiate((Resources.Load("set/BG_mugen"))));
 		}
 		bG.transform.parent = GameObject.Find("BG").transform;
@@ -451,8 +449,7 @@ public class gameScript: MonoBehaviour {
 	public virtual IEnumerator loadCharacter() {
 		yield return new WaitForSeconds(0);
 		GameObject boss = null;
-		int mode = bossBool;
-		if (mode == 0) {
+		if (bossBool == 0) {
 			if (selectGender == 1) {
 				boss = ((GameObject) Instantiate((Resources.Load("character/KmaruMulti"))));
 			} else {
@@ -463,7 +460,7 @@ public class gameScript: MonoBehaviour {
 			boss.transform.localScale = new Vector3(0.8f, 0.8f, 1);
 			boss.transform.localPosition = new Vector3(0, 0, 0);
 			boss.name = "kazu";
-		} else if (mode == 3) {
+		} else if (bossBool == 3) {
 			if (selectGender == 1) {
 				boss = ((GameObject) Instantiate((Resources.Load("character/KmaruMulti"))));
 			} else {
@@ -474,11 +471,11 @@ public class gameScript: MonoBehaviour {
 			boss.transform.localScale = new Vector3(0.8f, 0.8f, 1);
 			boss.transform.localPosition = new Vector3(0, 0, 0);
 			boss.name = "kazu";
-		} else if (mode == 6) {
+		} else if (bossBool == 6) {
 			boss = ((GameObject) Instantiate((Resources.Load(("character/boss" + (danNum))))));
 			boss.transform.parent = GameObject.Find("Boss").transform;
 			boss.transform.localPosition = new Vector3(0, 0, 0);
-		} else if (mode == 9) {
+		} else if (bossBool == 9) {
 			if (selectGender == 1) {
 				boss = ((GameObject) Instantiate((Resources.Load("character/KmaruMulti"))));
 			} else {
@@ -1039,8 +1036,7 @@ public class gameScript: MonoBehaviour {
 		audioSE.playSE("game_correct");
 		audioSE.playSE("game_blowup");
 		GameObject pDoorSmoke = GameObject.Find("ParticleDoorSmoke");
-		int mode = bossBool;
-		if (mode == 0) {
+		if (bossBool == 0) {
 			Vector3 doorPos = cDoor.transform.localPosition;
 			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
@@ -1051,7 +1047,7 @@ public class gameScript: MonoBehaviour {
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
 			yield return new WaitForSeconds(0.4f);
-		} else if (mode == 3) {
+		} else if (bossBool == 3) {
 			Vector3 doorPos = cDoor.transform.localPosition;
 			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
@@ -1062,7 +1058,7 @@ public class gameScript: MonoBehaviour {
 			pDoorSmoke.transform.position = smokePos;
 			pDoorSmoke.GetComponent<ParticleSystem>().Play();
 			yield return new WaitForSeconds(0.4f);
-		} else if (mode == 6) {
+		} else if (bossBool == 6) {
 			GameObject m1 = GameObject.Find("door_makimono_1");
 			GameObject m2 = GameObject.Find("door_makimono_2");
 			GameObject m3 = GameObject.Find("door_makimono_3");
@@ -1093,7 +1089,7 @@ public class gameScript: MonoBehaviour {
 			(m1.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
 			(m2.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
 			(m3.GetComponent(typeof(Animator)) as Animator).SetTrigger("open");
-		} else if (mode == 9) {
+		} else if (bossBool == 9) {
 			Vector3 doorPos = cDoor.transform.localPosition;
 			doorPos.x = 0;
 			cDoor.transform.localPosition = doorPos;
@@ -1135,36 +1131,33 @@ public class gameScript: MonoBehaviour {
 	public virtual GameObject doorChosen(int cNum, int bossBool) {
 		GameObject cDoor = null;
 		if (cNum == 1) {
-			int mode = bossBool;
-			if (mode == 0) {
+			if (bossBool == 0) {
 				cDoor = GameObject.Find("chosen1");
-			} else if (mode == 3) {
+			} else if (bossBool == 3) {
 				cDoor = GameObject.Find("chosen1");
-			} else if (mode == 6) {
+			} else if (bossBool == 6) {
 				cDoor = GameObject.Find("door_makimono_1");
-			} else if (mode == 9) {
+			} else if (bossBool == 9) {
 				cDoor = GameObject.Find("chosen1");
 			}
 		} else if (cNum == 2) {
-			int mode = bossBool;
-			if (mode == 0) {
+			if (bossBool == 0) {
 				cDoor = GameObject.Find("chosen2");
-			} else if (mode == 3) {
+			} else if (bossBool == 3) {
 				cDoor = GameObject.Find("chosen2");
-			} else if (mode == 6) {
+			} else if (bossBool == 6) {
 				cDoor = GameObject.Find("door_makimono_2");
-			} else if (mode == 9) {
+			} else if (bossBool == 9) {
 				cDoor = GameObject.Find("chosen2");
 			}
 		} else if (cNum == 3) {
-			int mode = bossBool;
-			if (mode == 0) {
+			if (bossBool == 0) {
 				cDoor = GameObject.Find("chosen3");
-			} else if (mode == 3) {
+			} else if (bossBool == 3) {
 				cDoor = GameObject.Find("chosen3");
-			} else if (mode == 6) {
+			} else if (bossBool == 6) {
 				cDoor = GameObject.Find("door_makimono_3");
-			} else if (mode == 9) {
+			} else if (bossBool == 9) {
 				cDoor = GameObject.Find("chosen3");
 			}
 		}
